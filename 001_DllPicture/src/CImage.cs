@@ -62,7 +62,7 @@ namespace DllPicture
             }
             catch(Exception Exp)
             {
-                System.Windows.MessageBox.Show(Exp.Message);
+                System.Windows.Forms.MessageBox.Show(Exp.Message);
             }
             return null;
         }

@@ -1,0 +1,39 @@
+using System;
+using System.Drawing;
+using System.IO;
+
+namespace DllExifData
+{
+    /// <summary>
+    /// 画像ファイルの EXIF データを読み取ります。
+    /// </summary>
+    public class CFileCheckData
+    {
+        /// <summary>
+        /// EXIF の向き(タグ 0x0112)。無い時は 0
+        /// </summary>
+        public uint Rotate;
+
+        public CFileCheckData(string FileName)
+        {
+            try
+            {
+                using (FileStream Stream = new FileStream(FileName, FileMode.Open, FileAccess.Read))
+                using (Image Image = Image.FromStream(Stream, false, false))
+                {
+                    foreach (int Id in Image.PropertyIdList)
+                    {
+                        if (Id == 0x0112)
+                        {
+                            Rotate = BitConverter.ToUInt16(Image.GetPropertyItem(Id).Value, 0);
+                        }
+                    }
+                }
+            }
+            catch
+            {
+                // 画像でない、または読めないファイルは向きなし
+            }
+        }
+    }
+}
