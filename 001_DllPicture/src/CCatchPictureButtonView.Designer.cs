@@ -532,7 +532,7 @@ namespace DllPicture
             // CCatchPictureButtonView
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.Controls.Add(this.GB_Button);
             this.Name = "CCatchPictureButtonView";
             this.Size = new System.Drawing.Size(227, 460);

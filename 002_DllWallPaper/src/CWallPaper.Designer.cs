@@ -187,7 +187,7 @@ namespace DllWallPaper
             // 
             this.AllowDrop = true;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(1202, 572);
             this.Controls.Add(this.CatchPictureButtonView);
             this.Controls.Add(this.MS_Menu);
