@@ -1,0 +1,74 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using DllPicture;
+using Xunit;
+
+public class DllPictureTests
+{
+    static void AssertSamePixels(Bitmap expected, Image actual)
+    {
+        var bmp = new Bitmap(actual);
+        Assert.Equal(expected.Size, bmp.Size);
+        for (int y = 0; y < bmp.Height; y++)
+            for (int x = 0; x < bmp.Width; x++)
+                Assert.Equal(expected.GetPixel(x, y).ToArgb(), bmp.GetPixel(x, y).ToArgb());
+    }
+
+    [Theory]
+    [InlineData(PixelFormat.Format24bppRgb)]
+    [InlineData(PixelFormat.Format32bppRgb)]
+    public void DIBDataReadsAndWritesBitmaps(PixelFormat format)
+    {
+        using (var picture = TestFiles.Picture())
+        using (var source = picture.Clone(new Rectangle(0, 0, 39, 20), format))
+        {
+            var ms = new MemoryStream();
+            source.Save(ms, ImageFormat.Bmp);
+
+            var dib = new CDIBData();
+            dib.SetDIBData(ms);
+            Assert.Equal(new Size(39, 20), dib.GetSize());
+            Assert.Equal(Color.Blue.ToArgb(), dib.GetColor(new PointF(2, 2)).ToArgb());
+            AssertSamePixels(source, Image.FromStream(dib.GetBitMapDataAll()));
+
+            var old = new CDIBDataBase();
+            old.SetDIBData(ms);
+            AssertSamePixels(source, Image.FromStream(old.GetBitMapDataAll()));
+        }
+    }
+
+    [Fact]
+    public void ExifOrientationTurnsThePicture()
+    {
+        string file = TestFiles.ExifJpeg(TestFiles.Dir(), 6);
+        Assert.Equal(new Size(20, 40), CImage.GetRotateImage(file).Size);
+        Assert.Equal(new Size(20, 40), Image.FromStream(CImage.GetImageStream(file)).Size);
+
+        var box = new CPictureBoxEx();
+        Assert.True(box.SetImage(file));
+        Assert.Equal(new Size(20, 40), box.Image.Size);
+
+        var viewer = new CPictureViewer();
+        Assert.True(viewer.SetImage(file, 6));
+        Assert.Equal(new Size(20, 40), viewer.Image.Size);
+        Assert.False(viewer.SetImage(file + ".none", 6));
+
+        // Orientation 6: the top-left corner of the stored picture shows at the top right.
+        var bmp = new Bitmap(CImage.GetRotateImage(file));
+        Assert.True(bmp.GetPixel(15, 3).B > 200 && bmp.GetPixel(15, 3).R < 60);
+        Assert.True(bmp.GetPixel(3, 30).R > 200);
+    }
+
+    [Fact]
+    public void OctagonCutsCornersAtAQuarter()
+    {
+        PointF[] points = CPictureObject.GetOctagonPoints(new PointF(0, 0), new PointF(40, 80));
+        Assert.Equal(8, points.Length);
+        Assert.Equal(new PointF(10, 0), points[0]);
+        Assert.Equal(new PointF(40, 20), points[2]);
+        Assert.Equal(new PointF(0, 20), points[7]);
+        Assert.Equal(new[] { new PointF(20, 0), new PointF(40, 40), new PointF(20, 80), new PointF(0, 40) },
+            CPictureObject.GetDiamondPoints(new PointF(0, 0), new PointF(40, 80)));
+    }
+}
