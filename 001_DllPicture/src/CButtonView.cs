@@ -70,7 +70,7 @@ namespace DllPicture
             this.B_保存.UseVisualStyleBackColor = true;
             this.B_保存.Click += new EventHandler(this.B_保存_Click);
             this.AutoScaleDimensions = new SizeF(6F, 12F);
-            this.AutoScaleMode = AutoScaleMode.Font;
+            this.AutoScaleMode = AutoScaleMode.None;
             this.ClientSize = new Size(230, 492);
             this.Controls.Add(this.B_保存);
             this.Controls.Add(this.CatchPictureButtonView);

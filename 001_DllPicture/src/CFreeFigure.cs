@@ -85,10 +85,9 @@ namespace DllPicture
             base.AcceptButton = this.B_OK;
             base.CancelButton = this.B_Cancel;
             base.AutoScaleDimensions = new SizeF(6f, 12f);
-            base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new Size(247, 120);
+            base.AutoScaleMode = AutoScaleMode.None;
+            base.ClientSize = new Size(247, 125);
             base.ControlBox = false;
-            base.FormBorderStyle = FormBorderStyle.FixedSingle;
             base.Name = "CFreeFigure";
             base.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "任意図形";

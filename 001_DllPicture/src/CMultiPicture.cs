@@ -435,7 +435,7 @@ namespace DllPicture {
                             UpdatePictureObject(true);
                             return;
                         } else {
-                            if (CatchPicture != null) { TrimmingLineMoveMode = GetMousePosition(BitMapPointF, CatchPicture.TrimmingLine); }
+                            TrimmingLineMoveMode = CatchPicture != null ? GetMousePosition(BitMapPointF, CatchPicture.TrimmingLine) : 0;
                             if (TrimmingLineMoveMode == 0) {
                                 if (CatchPictureChg(ViewData.ViewPictureID[(int)BitMapPointF.X, (int)BitMapPointF.Y])) {
                                     Refresh();
@@ -567,7 +567,7 @@ namespace DllPicture {
         }
 
         public Image GetViewImage() {
-            BitMapPicture = Image.FromStream(ViewData.GetBitMapDataAll());
+            BitMapPicture = new Bitmap(Image.FromStream(ViewData.GetBitMapDataAll()));
             Graphics g = Graphics.FromImage(BitMapPicture);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
             RealViewObject(g, TextObjectList);

@@ -56,7 +56,7 @@ namespace DllPicture
                         {
                             BitMapPicture.Dispose();
                         }
-                        BitMapPicture = Image.FromStream(stream);
+                        BitMapPicture = new Bitmap(Image.FromStream(stream));   // 32bit にする(libgdiplus は 24bit を等倍で全面に描けない)
                     }
                 }
                 else
@@ -69,7 +69,7 @@ namespace DllPicture
                         }
                         try
                         {
-                            BitMapPicture = Image.FromStream(stream);
+                            BitMapPicture = new Bitmap(Image.FromStream(stream));
                         }
                         catch (Exception ex)
                         {
@@ -258,21 +258,21 @@ namespace DllPicture
         {
             foreach (CPictureObject PickObject1 in PictureObjects)
             {
-                if (PickObject1.Type == OBJECT_TYPE.LABEL)
+                if (PickObject1.Type == OBJECT_TYPE.LABEL || PickObject1.Type == OBJECT_TYPE.TEXT)
                 {
                     if (ViewScale > 0)
                     {
                         Font Font = new Font(PickObject1.LabelFontName, PickObject1.LabelSize);
                         SolidBrush Brush = new SolidBrush(ColorTranslator.FromWin32(PickObject1.LabelLineColor));
                         System.Drawing.Drawing2D.GraphicsPath Path = new System.Drawing.Drawing2D.GraphicsPath();
-                        StringFormat Format = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
+                        StringFormat Format = new StringFormat() { Alignment = PickObject1.Type == OBJECT_TYPE.LABEL ? StringAlignment.Center : StringAlignment.Near, LineAlignment = StringAlignment.Center };
                         if (PickObject1.LabelVertical == false)
                         {
                             Format.FormatFlags = 0;
                         }
                         else
                         {
-                            Format.FormatFlags = StringFormatFlags.DirectionVertical;
+                            Format.FormatFlags = StringFormatFlags.DirectionRightToLeft | StringFormatFlags.DirectionVertical;
                         }
                         Path.AddString(PickObject1.Name, Font.FontFamily, (int)Font.Style, Font.Height, PickObject1.Point1, Format);
                         if (PickObject1.LabelBordering)

@@ -250,7 +250,7 @@ namespace DllPicture
             this.CB_複数行.UseVisualStyleBackColor = true;
             this.CB_複数行.CheckedChanged += new EventHandler(this.CB_複数行_CheckedChanged);
             base.AutoScaleDimensions = new SizeF(6f, 12f);
-            base.AutoScaleMode = AutoScaleMode.Font;
+            base.AutoScaleMode = AutoScaleMode.None;
             base.ClientSize = new Size(0x137, 0xa2);
             base.ControlBox = false;
             base.Controls.Add(this.CB_複数行);

@@ -232,6 +232,7 @@ namespace DllWallPaper
                 if (CFile.CheckPictureFile(FullName[0]))    //ドロップしたファイルが、画像か判断 
                 {
                     PB_Picture.AddFile(FullName[0]);
+                    Review();
                 }
             }
         }
@@ -277,12 +278,13 @@ namespace DllWallPaper
                 switch (SFD.FilterIndex)
                 {
                     case 2: //.JPG
+                    case 3: //.JPEG
                         format = ImageFormat.Jpeg;
                         break;
-                    case 3: //.GIF
+                    case 4: //.GIF
                         format = ImageFormat.Gif;
                         break;
-                    case 4: //.TIF
+                    case 5: //.TIF
                         format = ImageFormat.Tiff;
                         break;
                 }
