@@ -1,3 +1,8 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Windows.Forms;
+
 namespace DllShare
 {
     /// <summary>
@@ -29,10 +34,41 @@ namespace DllShare
             Height = _Height;
         }
 
-        // TODO(issue 4): サポートサイトのアドレス(設定から)
-        public static string SupportWebAddress { get { return ""; } }
+        // 起動中であることを示すロックファイル(プロセスが終わると解放される)
+        private static FileStream OpenLock;
 
-        // TODO(issue 4): 起動チェック
-        public void OpenCheck() { }
+        // サポートサイトのアドレス(実行中のプログラムの設定 appSettings の SupportWebAddress)
+        public static string SupportWebAddress
+        {
+            get { return ConfigurationManager.AppSettings["SupportWebAddress"] ?? ""; }
+        }
+
+        // サポートサイトのページのアドレス
+        internal static string SupportPage(string Page)
+        {
+            return SupportWebAddress.TrimEnd('/') + "/" + Page;
+        }
+
+        // 起動チェック(同じプログラムが既に起動していれば知らせて終了する)
+        public void OpenCheck()
+        {
+            string Folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            Directory.CreateDirectory(Folder);
+            FileStream Lock = new FileStream(Path.Combine(Folder, AppName + ".lock"),
+                FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            try
+            {
+                // 他のプロセスがロックしていれば例外になる
+                Lock.Lock(0, 1);
+                OpenLock = Lock;
+            }
+            catch (IOException)
+            {
+                Lock.Dispose();
+                MessageBox.Show(AppName + " は既に起動しています。", AppName,
+                    MessageBoxButtons.OK, MessageBoxIcon.Information);
+                Environment.Exit(0);
+            }
+        }
     }
 }
