@@ -18,14 +18,16 @@ namespace DllExifData
         {
             try
             {
-                using (FileStream Stream = new FileStream(FileName, FileMode.Open, FileAccess.Read))
-                using (Image Image = Image.FromStream(Stream, false, false))
+                // Mono(libgdiplus)は Stream から読んだ画像に EXIF を持たせないのでファイルから読む
+                using (Image Image = Image.FromFile(FileName))
                 {
                     foreach (int Id in Image.PropertyIdList)
                     {
                         if (Id == 0x0112)
                         {
                             Rotate = BitConverter.ToUInt16(Image.GetPropertyItem(Id).Value, 0);
+                            // libgdiplus はビッグエンディアン(MM)の値を並べ替えずに返す
+                            if (Rotate > 0xFF) Rotate >>= 8;
                         }
                     }
                 }

@@ -55,7 +55,8 @@ namespace DllPicture
 
                         //回転後の画像のバイトストリームを返す
                         System.IO.MemoryStream ms = new System.IO.MemoryStream();
-                        Image.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+                        //パレット形式(GIFなど)もCDIBDataが読める32bitにする
+                        new Bitmap(Image).Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
                         return ms;
                     }
                 }

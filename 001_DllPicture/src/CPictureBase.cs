@@ -56,7 +56,11 @@ namespace DllPicture
                         {
                             BitMapPicture.Dispose();
                         }
-                        BitMapPicture = Image.FromStream(stream);
+                        // Mono では24bitの画像を左上(0,0)に等倍で描くと何も描かれないので32bitにする
+                        using (Image ViewImage = Image.FromStream(stream))
+                        {
+                            BitMapPicture = new Bitmap(ViewImage);
+                        }
                     }
                 }
                 else
