@@ -1,0 +1,2 @@
+// テストから CBackup などの internal を使う
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
