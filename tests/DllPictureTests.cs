@@ -41,7 +41,7 @@ public class DllPictureTests
     [Fact]
     public void ExifOrientationTurnsThePicture()
     {
-        string file = TestFiles.ExifJpeg(TestFiles.Dir(), 6);
+        string file = TestFiles.ExifJpeg(TestFiles.Dir());
         Assert.Equal(new Size(20, 40), CImage.GetRotateImage(file).Size);
         Assert.Equal(new Size(20, 40), Image.FromStream(CImage.GetImageStream(file)).Size);
 

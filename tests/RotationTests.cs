@@ -12,18 +12,6 @@ public class RotationTests
 {
     static readonly string Dir = Path.Combine(Path.GetTempPath(), "RotationTests");
 
-    // 赤一色で左上が青の画像
-    static Bitmap Picture(int w, int h)
-    {
-        var b = new Bitmap(w, h, PixelFormat.Format24bppRgb);
-        using (var g = Graphics.FromImage(b))
-        {
-            g.Clear(Color.Red);
-            g.FillRectangle(Brushes.Blue, 0, 0, w / 4, h / 2);
-        }
-        return b;
-    }
-
     static CRotateDIB Dib(Bitmap b)
     {
         var ms = new MemoryStream();
@@ -35,40 +23,9 @@ public class RotationTests
 
     static Bitmap Shown(CRotation r) => new Bitmap(r.PB_Picture.GetViewImage());
 
-    // JPEG の SOI の後に向き(0x0112)=6 だけの EXIF を入れる
-    static string ExifJpeg(string name, bool bigEndian)
+    static void EnterAngle(CRotation r, string text)
     {
-        var ms = new MemoryStream();
-        Picture(200, 100).Save(ms, ImageFormat.Jpeg);
-        byte[] tiff = bigEndian
-            ? new byte[] { 0x4D, 0x4D, 0, 0x2A, 0, 0, 0, 8, 0, 1, 0x01, 0x12, 0, 3, 0, 0, 0, 1, 0, 6, 0, 0, 0, 0, 0, 0 }
-            : new byte[] { 0x49, 0x49, 0x2A, 0, 8, 0, 0, 0, 1, 0, 0x12, 0x01, 3, 0, 1, 0, 0, 0, 6, 0, 0, 0, 0, 0, 0, 0 };
-        byte[] app1 = new byte[] { 0x45, 0x78, 0x69, 0x66, 0, 0 }.Concat(tiff).ToArray();
-        byte[] jpg = ms.ToArray();
-        byte[] head = { 0xFF, 0xD8, 0xFF, 0xE1, 0, (byte)(app1.Length + 2) };
-        string path = Path.Combine(Dir, name);
-        File.WriteAllBytes(path, head.Concat(app1).Concat(jpg.Skip(2)).ToArray());
-        return path;
-    }
-
-    // act の間に開いたダイアログ(host 以外)に answer で答え、答えた数を返す
-    static int Answer(Form host, Action act, Action<Form> answer)
-    {
-        int n = 0;
-        var t = new Timer { Interval = 100 };
-        t.Tick += (s, e) =>
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != host).ToList()) { answer(f); n++; }
-        };
-        t.Start();
-        act();
-        t.Stop();
-        return n;
-    }
-
-    static void EnterAngle(Form host, CRotation r, string text)
-    {
-        Answer(host, () => ((Button)r.Controls["B_Angle"]).PerformClick(), f =>
+        TestFiles.AnswerDialogs(() => ((Button)r.Controls["B_Angle"]).PerformClick(), f =>
         {
             f.Controls["TB_Angle"].Text = text;
             ((Button)f.Controls["B_OK"]).PerformClick();
@@ -90,7 +47,7 @@ public class RotationTests
     {
         CRotateDIB.BackColor = 0x00FF00;
         var d = new CRotateDIB();
-        d.SetRotateDIB(Dib(Picture(4, 2)), 90);
+        d.SetRotateDIB(Dib(TestFiles.Picture(4, 2)), 90);
         Assert.Equal(new Size(2, 4), d.GetSize());
         using (var b = new Bitmap(d.GetBitMapDataAll()))
         {
@@ -98,7 +55,7 @@ public class RotationTests
             Assert.Equal(Color.Red.ToArgb(), b.GetPixel(0, 0).ToArgb());
         }
 
-        d.SetRotateDIB(Dib(Picture(200, 100)), 30);
+        d.SetRotateDIB(Dib(TestFiles.Picture(200, 100)), 30);
         Assert.Equal(new Size(224, 187), d.GetSize()); // 200cos30+100sin30, 200sin30+100cos30 の切り上げ
         using (var b = new Bitmap(d.GetBitMapDataAll()))
         {
@@ -117,11 +74,11 @@ public class RotationTests
         {
             foreach (bool mm in new[] { true, false })
             {
-                r.OpenFile(ExifJpeg("o6.jpg", mm));
+                r.OpenFile(TestFiles.ExifJpeg(Dir, mm, 200, 100));
                 Assert.Equal(new Size(100, 200), Shown(r).Size);
             }
             string gif = Path.Combine(Dir, "p.gif");
-            Picture(200, 100).Save(gif, ImageFormat.Gif);
+            TestFiles.Picture(200, 100).Save(gif, ImageFormat.Gif);
             r.OpenFile(gif);
             using (var b = Shown(r))
             {
@@ -141,15 +98,15 @@ public class RotationTests
         try
         {
             string bmp = Path.Combine(Dir, "p.bmp");
-            Picture(200, 100).Save(bmp, ImageFormat.Bmp);
+            TestFiles.Picture(200, 100).Save(bmp, ImageFormat.Bmp);
             r.OpenFile(bmp);
-            EnterAngle(f, r, "30");
+            EnterAngle(r, "30");
             using (var b = Shown(r))
             {
                 Assert.Equal(new Size(224, 187), b.Size);
                 Assert.Equal(Color.Yellow.ToArgb(), b.GetPixel(0, 0).ToArgb());
             }
-            EnterAngle(f, r, "abc");
+            EnterAngle(r, "abc");
             Assert.Equal(new Size(200, 100), Shown(r).Size);
         }
         finally { CRotateDIB.BackColor = 0xFFFFFF; f.Close(); }
@@ -162,13 +119,13 @@ public class RotationTests
         try
         {
             string bmp = Path.Combine(Dir, "p.bmp");
-            Picture(200, 100).Save(bmp, ImageFormat.Bmp);
+            TestFiles.Picture(200, 100).Save(bmp, ImageFormat.Bmp);
             r.OpenFile(bmp);
-            Assert.Equal(0, Answer(f, r.CheckFormClosing, m => m.Close()));
-            EnterAngle(f, r, "-45");
-            Assert.Equal(1, Answer(f, r.CheckFormClosing, m => m.Close()));
+            Assert.Equal(0, TestFiles.AnswerDialogs(r.CheckFormClosing, m => m.Close()).Count);
+            EnterAngle(r, "-45");
+            Assert.Equal(1, TestFiles.AnswerDialogs(r.CheckFormClosing, m => m.Close()).Count);
             r.OpenFile(bmp);
-            Assert.Equal(0, Answer(f, r.CheckFormClosing, m => m.Close()));
+            Assert.Equal(0, TestFiles.AnswerDialogs(r.CheckFormClosing, m => m.Close()).Count);
         }
         finally { f.Close(); }
     }
@@ -180,7 +137,7 @@ public class RotationTests
         try
         {
             string bmp = Path.Combine(Dir, "p.bmp");
-            Picture(200, 100).Save(bmp, ImageFormat.Bmp);
+            TestFiles.Picture(200, 100).Save(bmp, ImageFormat.Bmp);
             r.OpenFile(bmp);
             var pb = r.PB_Picture;
             Point c = new Point(pb.Left + pb.Width / 2, pb.Top + pb.Height / 2);
@@ -220,6 +177,18 @@ public class RotationTests
         Assert.Equal(0x123456, CRotateDIB.BackColor);
         Assert.Equal(1, CRotateDIB.ViewSizeMax);
         Assert.True(CRotateDIB.UseOriginalPicture);
+
+        // 壊れたファイルはバックアップから読み、両方壊れていれば初期値にする(CFile のループ)
+        string xml = Path.Combine(data, "SetupData.xml"), xbak = Path.Combine(data, "SetupData.xbak");
+        CBackup.SaveFile();
+        File.WriteAllText(xml, "broken");
+        Assert.Single(TestFiles.AnswerDialogs(CBackup.LoadFile));
+        Assert.Equal(0x123456, CRotateDIB.BackColor);
+        File.WriteAllText(xml, "broken");
+        File.WriteAllText(xbak, "broken");
+        Assert.Equal(2, TestFiles.AnswerDialogs(CBackup.LoadFile).Count);
+        Assert.Equal(0xFFFFFF, CRotateDIB.BackColor);
+        Assert.Contains("16777215", File.ReadAllText(xml));
         CRotateDIB.BackColor = 0xFFFFFF;
     }
 }

@@ -16,14 +16,14 @@ static class TestFiles
         return dir;
     }
 
-    // 40x20 red picture with a blue 10x10 square at the top left.
-    public static Bitmap Picture()
+    // A red picture whose top-left quarter-width, half-height block is blue.
+    public static Bitmap Picture(int width = 40, int height = 20)
     {
-        var bmp = new Bitmap(40, 20, PixelFormat.Format24bppRgb);
+        var bmp = new Bitmap(width, height, PixelFormat.Format24bppRgb);
         using (var g = Graphics.FromImage(bmp))
         {
             g.Clear(Color.Red);
-            g.FillRectangle(Brushes.Blue, 0, 0, 10, 10);
+            g.FillRectangle(Brushes.Blue, 0, 0, width / 4, height / 2);
         }
         return bmp;
     }
@@ -35,19 +35,20 @@ static class TestFiles
         return file;
     }
 
-    // A JPEG whose EXIF orientation tag (0x0112) holds the given value.
-    public static string ExifJpeg(string dir, ushort orientation)
+    // A JPEG of Picture(width, height) whose EXIF orientation tag (0x0112) is 6, stored in
+    // Intel (II) or Motorola (MM) byte order.
+    public static string ExifJpeg(string dir, bool bigEndian = false, int width = 40, int height = 20)
     {
         var ms = new MemoryStream();
-        using (var bmp = Picture()) bmp.Save(ms, ImageFormat.Jpeg);
+        using (var bmp = Picture(width, height)) bmp.Save(ms, ImageFormat.Jpeg);
         byte[] jpeg = ms.ToArray();
-        var tiff = new List<byte> { 0x49, 0x49, 0x2A, 0, 8, 0, 0, 0, 1, 0, 0x12, 0x01, 3, 0, 1, 0, 0, 0 };
-        tiff.AddRange(BitConverter.GetBytes(orientation));
-        tiff.AddRange(new byte[6]);
+        byte[] tiff = bigEndian
+            ? new byte[] { 0x4D, 0x4D, 0, 0x2A, 0, 0, 0, 8, 0, 1, 0x01, 0x12, 0, 3, 0, 0, 0, 1, 0, 6, 0, 0, 0, 0, 0, 0 }
+            : new byte[] { 0x49, 0x49, 0x2A, 0, 8, 0, 0, 0, 1, 0, 0x12, 0x01, 3, 0, 1, 0, 0, 0, 6, 0, 0, 0, 0, 0, 0, 0 };
         var app1 = new List<byte> { 0x45, 0x78, 0x69, 0x66, 0, 0 };
         app1.AddRange(tiff);
         int len = app1.Count + 2;
-        string file = Path.Combine(dir, "exif" + orientation + ".jpg");
+        string file = Path.Combine(dir, bigEndian ? "exif-mm.jpg" : "exif-ii.jpg");
         using (var fs = File.Create(file))
         {
             fs.Write(jpeg, 0, 2);
@@ -58,19 +59,19 @@ static class TestFiles
         return file;
     }
 
-    // Runs the action while a timer closes each modal box it opens (answering with the given
-    // result), and returns the titles of the boxes closed.
-    public static List<string> AnswerDialogs(Action action, DialogResult answer = DialogResult.OK)
+    // Runs the action while a timer answers each modal box it opens (by default it closes the
+    // box with OK), and returns the titles of the boxes answered.
+    public static List<string> AnswerDialogs(Action action, Action<Form> answer = null)
     {
         var seen = new List<string>();
-        var timer = new Timer { Interval = 300 };
+        var timer = new Timer { Interval = 100 };
         timer.Tick += (s, e) =>
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
             {
                 seen.Add(f.Text);
-                f.DialogResult = answer;
-                f.Close();
+                if (answer != null) answer(f);
+                else { f.DialogResult = DialogResult.OK; f.Close(); }
             }
         };
         timer.Start();
