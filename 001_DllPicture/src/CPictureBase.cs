@@ -56,7 +56,11 @@ namespace DllPicture
                         {
                             BitMapPicture.Dispose();
                         }
-                        BitMapPicture = new Bitmap(Image.FromStream(stream));   // 32bit にする(libgdiplus は 24bit を等倍で全面に描けない)
+                        // Mono では24bitの画像を左上(0,0)に等倍で描くと何も描かれないので32bitにする
+                        using (Image ViewImage = Image.FromStream(stream))
+                        {
+                            BitMapPicture = new Bitmap(ViewImage);
+                        }
                     }
                 }
                 else
@@ -69,7 +73,7 @@ namespace DllPicture
                         }
                         try
                         {
-                            BitMapPicture = new Bitmap(Image.FromStream(stream));
+                            BitMapPicture = new Bitmap(Image.FromStream(stream));   // 上と同じく32bitにする(全画面表示は等倍で左上から)
                         }
                         catch (Exception ex)
                         {
