@@ -1,0 +1,2 @@
+// テストから CMultiPicture の PictureList などの internal を使う
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
