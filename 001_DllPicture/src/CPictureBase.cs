@@ -73,7 +73,11 @@ namespace DllPicture
                         }
                         try
                         {
-                            BitMapPicture = new Bitmap(Image.FromStream(stream));   // 上と同じく32bitにする(全画面表示は等倍で左上から)
+                            // 上と同じく32bitにする(全画面表示は等倍で左上から描く)
+                            using (Image ViewImage = Image.FromStream(stream))
+                            {
+                                BitMapPicture = new Bitmap(ViewImage);
+                            }
                         }
                         catch (Exception ex)
                         {
