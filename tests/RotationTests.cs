@@ -32,6 +32,14 @@ public class RotationTests
         });
     }
 
+    // 200x100 の BMP
+    static string Bmp()
+    {
+        string bmp = Path.Combine(Dir, "p.bmp");
+        TestFiles.Picture(200, 100).Save(bmp, ImageFormat.Bmp);
+        return bmp;
+    }
+
     static (Form, CRotation) Host()
     {
         Directory.CreateDirectory(Dir);
@@ -97,8 +105,7 @@ public class RotationTests
         var (f, r) = Host();
         try
         {
-            string bmp = Path.Combine(Dir, "p.bmp");
-            TestFiles.Picture(200, 100).Save(bmp, ImageFormat.Bmp);
+            string bmp = Bmp();
             r.OpenFile(bmp);
             EnterAngle(r, "30");
             using (var b = Shown(r))
@@ -118,8 +125,7 @@ public class RotationTests
         var (f, r) = Host();
         try
         {
-            string bmp = Path.Combine(Dir, "p.bmp");
-            TestFiles.Picture(200, 100).Save(bmp, ImageFormat.Bmp);
+            string bmp = Bmp();
             r.OpenFile(bmp);
             Assert.Equal(0, TestFiles.AnswerDialogs(r.CheckFormClosing, m => m.Close()).Count);
             EnterAngle(r, "-45");
@@ -136,8 +142,7 @@ public class RotationTests
         var (f, r) = Host();
         try
         {
-            string bmp = Path.Combine(Dir, "p.bmp");
-            TestFiles.Picture(200, 100).Save(bmp, ImageFormat.Bmp);
+            string bmp = Bmp();
             r.OpenFile(bmp);
             var pb = r.PB_Picture;
             Point c = new Point(pb.Left + pb.Width / 2, pb.Top + pb.Height / 2);
