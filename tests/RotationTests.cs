@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DllRotation;
 using MapRotation;
@@ -10,17 +12,6 @@ using Xunit;
 
 public class RotationTests
 {
-    static readonly string Dir = Path.Combine(Path.GetTempPath(), "RotationTests");
-
-    static CRotateDIB Dib(Bitmap b)
-    {
-        var ms = new MemoryStream();
-        b.Save(ms, ImageFormat.Bmp);
-        var d = new CRotateDIB();
-        d.SetDIBData(ms);
-        return d;
-    }
-
     static Bitmap Shown(CRotation r) => new Bitmap(r.PB_Picture.GetViewImage());
 
     static void EnterAngle(CRotation r, string text)
@@ -35,59 +26,83 @@ public class RotationTests
     // 200x100 の BMP
     static string Bmp()
     {
-        string bmp = Path.Combine(Dir, "p.bmp");
+        string bmp = Path.Combine(TestFiles.Dir(), "p.bmp");
         TestFiles.Picture(200, 100).Save(bmp, ImageFormat.Bmp);
         return bmp;
     }
 
-    static (Form, CRotation) Host()
+    // Program と同じく CMainForm を起動する(File はコマンドラインの最初の引数)
+    static (CMainForm, CRotation) Start(string File)
     {
-        Directory.CreateDirectory(Dir);
-        var f = new Form { ClientSize = new Size(703, 534) };
-        var r = new CRotation();
-        f.Controls.Add(r);
+        var f = new CMainForm { InitOpenFile = File };
         f.Show();
-        return (f, r);
+        return (f, (CRotation)f.Controls["RotationView"]);
     }
 
-    [Fact]
-    public void RotateDibTurnsAboutCentreOntoCanvasHoldingWholePicture()
-    {
-        CRotateDIB.BackColor = 0x00FF00;
-        var d = new CRotateDIB();
-        d.SetRotateDIB(Dib(TestFiles.Picture(4, 2)), 90);
-        Assert.Equal(new Size(2, 4), d.GetSize());
-        using (var b = new Bitmap(d.GetBitMapDataAll()))
-        {
-            Assert.Equal(Color.Blue.ToArgb(), b.GetPixel(1, 0).ToArgb()); // 左上 → 右上(時計回り)
-            Assert.Equal(Color.Red.ToArgb(), b.GetPixel(0, 0).ToArgb());
-        }
+    static ToolStripItem Menu(Form f, string Text) => f.MainMenuStrip.Items.Cast<ToolStripMenuItem>()
+        .SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).Single(i => i.Text == Text);
 
-        d.SetRotateDIB(Dib(TestFiles.Picture(200, 100)), 30);
-        Assert.Equal(new Size(224, 187), d.GetSize()); // 200cos30+100sin30, 200sin30+100cos30 の切り上げ
-        using (var b = new Bitmap(d.GetBitMapDataAll()))
-        {
-            Assert.Equal(Color.Lime.ToArgb(), b.GetPixel(0, 0).ToArgb());
-            Assert.Equal(Color.Lime.ToArgb(), b.GetPixel(223, 186).ToArgb());
-            Assert.Equal(Color.Red.ToArgb(), b.GetPixel(112, 93).ToArgb());
-        }
-        CRotateDIB.BackColor = 0xFFFFFF;
-    }
+    static List<string> Choose(Form f, string Item, string File) => TestFiles.AnswerDialogs(Menu(f, Item).PerformClick, TestFiles.Pick(File));
 
     [Fact]
-    public void OpenFileAppliesExifOrientationOfEitherByteOrderAndReadsPaletteGif()
+    public void CommandLinePictureIsShownTurnedAndSavedThroughTheMenu()
     {
-        var (f, r) = Host();
+        var (f, r) = Start(Bmp());
         try
         {
+            Assert.Equal(new Size(200, 100), Shown(r).Size);
+            EnterAngle(r, "90");
+            string Saved = Path.Combine(TestFiles.Dir(), "turned.bmp");
+            Choose(f, "ファイルに保存", Saved);
+            using (var b = new Bitmap(Saved))
+            using (var s = Shown(r))
+            {
+                Assert.Equal(new Size(100, 200), b.Size);
+                foreach (var p in new[] { new Point(90, 10), new Point(10, 10), new Point(50, 150) })
+                    Assert.Equal(s.GetPixel(p.X, p.Y), b.GetPixel(p.X, p.Y));
+            }
+            // 形式は拡張子で決まる
+            foreach (var e in new[] { (".jpg", ImageFormat.Jpeg), (".gif", ImageFormat.Gif), (".tif", ImageFormat.Tiff) })
+            {
+                Saved = Path.ChangeExtension(Saved, e.Item1);
+                Choose(f, "ファイルに保存", Saved);
+                using (var b = Image.FromFile(Saved)) Assert.Equal(e.Item2, b.RawFormat);
+            }
+        }
+        finally { TestFiles.AnswerDialogs(f.Close); }
+    }
+
+    [Fact]
+    public void SavingAfterAFileThatIsNoPictureWritesNothingAndKeepsTheWindow()
+    {
+        var (f, r) = Start(null);
+        try
+        {
+            string Folder = TestFiles.Dir(), Text = Path.Combine(Folder, "x.jpg"), Saved = Path.Combine(Folder, "y.bmp");
+            File.WriteAllText(Text, "no picture");
+            Assert.Equal(2, Choose(f, "ファイルを開く", Text).Count); // ダイアログとエラー
+            Assert.Empty(Choose(f, "ファイルに保存", Saved));
+            Assert.False(File.Exists(Saved));
+            Assert.True(f.Visible);
+        }
+        finally { TestFiles.AnswerDialogs(f.Close); }
+    }
+
+    [Fact]
+    public void OpenMenuAppliesExifOrientationOfEitherByteOrderAndReadsPaletteGif()
+    {
+        var (f, r) = Start(null);
+        try
+        {
+            string Folder = TestFiles.Dir();
             foreach (bool mm in new[] { true, false })
             {
-                r.OpenFile(TestFiles.ExifJpeg(Dir, mm, 200, 100));
+                Choose(f, "ファイルを開く", TestFiles.ExifJpeg(Folder, mm, 200, 100));
                 Assert.Equal(new Size(100, 200), Shown(r).Size);
             }
-            string gif = Path.Combine(Dir, "p.gif");
+            string gif = Path.Combine(Folder, "p.gif");
             TestFiles.Picture(200, 100).Save(gif, ImageFormat.Gif);
-            r.OpenFile(gif);
+            Choose(f, "ファイルを開く", gif);
             using (var b = Shown(r))
             {
                 Assert.Equal(new Size(200, 100), b.Size);
@@ -95,68 +110,83 @@ public class RotationTests
                 Assert.True(c.R < 16 && c.B > 240, c.ToString());
             }
         }
-        finally { f.Close(); }
+        finally { TestFiles.AnswerDialogs(f.Close); }
     }
 
     [Fact]
-    public void AngleDialogTurnsByEnteredAngleAndTextThatIsNoNumberLeavesItUnturned()
+    public void AngleDialogTurnsClockwiseByEnteredAngleAndTextThatIsNoNumberLeavesItUnturned()
     {
         CRotateDIB.BackColor = 0xFFFF00;
-        var (f, r) = Host();
+        var (f, r) = Start(Bmp());
         try
         {
-            string bmp = Bmp();
-            r.OpenFile(bmp);
+            EnterAngle(r, "90");
+            using (var b = Shown(r))
+            {
+                Assert.Equal(new Size(100, 200), b.Size);
+                Assert.Equal(Color.Blue.ToArgb(), b.GetPixel(90, 10).ToArgb()); // 左上 → 右上
+                Assert.Equal(Color.Red.ToArgb(), b.GetPixel(10, 10).ToArgb());
+            }
             EnterAngle(r, "30");
             using (var b = Shown(r))
             {
-                Assert.Equal(new Size(224, 187), b.Size);
+                Assert.Equal(new Size(224, 187), b.Size); // 200cos30+100sin30, 200sin30+100cos30 の切り上げ
                 Assert.Equal(Color.Yellow.ToArgb(), b.GetPixel(0, 0).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), b.GetPixel(112, 93).ToArgb());
             }
             EnterAngle(r, "abc");
             Assert.Equal(new Size(200, 100), Shown(r).Size);
         }
-        finally { CRotateDIB.BackColor = 0xFFFFFF; f.Close(); }
+        finally { CRotateDIB.BackColor = 0xFFFFFF; TestFiles.AnswerDialogs(f.Close); }
     }
 
     [Fact]
     public void ClosingOffersToSaveOnlyATurnNotYetSaved()
     {
-        var (f, r) = Host();
-        try
-        {
-            string bmp = Bmp();
-            r.OpenFile(bmp);
-            Assert.Equal(0, TestFiles.AnswerDialogs(r.CheckFormClosing, m => m.Close()).Count);
-            EnterAngle(r, "-45");
-            Assert.Equal(1, TestFiles.AnswerDialogs(r.CheckFormClosing, m => m.Close()).Count);
-            r.OpenFile(bmp);
-            Assert.Equal(0, TestFiles.AnswerDialogs(r.CheckFormClosing, m => m.Close()).Count);
-        }
-        finally { f.Close(); }
+        string bmp = Bmp();
+        var (f, r) = Start(bmp);
+        Assert.Empty(TestFiles.AnswerDialogs(Menu(f, "アプリケーションの終了").PerformClick, m => m.Close()));
+        Assert.True(f.IsDisposed);
+        (f, r) = Start(bmp);
+        EnterAngle(r, "-45");
+        Assert.Single(TestFiles.AnswerDialogs(Menu(f, "アプリケーションの終了").PerformClick, m => m.Close()));
     }
 
     [Fact]
-    public void WheelZoomsAndResizeReqGrowsAndShrinksTheView()
+    public void WheelZoomsAndTheViewFollowsTheWindowSize()
     {
-        var (f, r) = Host();
+        var (f, r) = Start(Bmp());
         try
         {
-            string bmp = Bmp();
-            r.OpenFile(bmp);
             var pb = r.PB_Picture;
-            Point c = new Point(pb.Left + pb.Width / 2, pb.Top + pb.Height / 2);
-            pb.PB_MainPicture_MouseWheel(f, new MouseEventArgs(MouseButtons.None, 0, c.X, c.Y, -120));
+            typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(f, new object[] { new MouseEventArgs(MouseButtons.None, 0, f.ClientSize.Width / 2, f.ClientSize.Height / 2, -120) });
             Assert.Equal(2f, pb.GetScale());
 
             Size view = pb.Size;
-            r.ResizeReq(new Size(100, 50));
-            Assert.Equal(new Size(803, 584), r.Size);
+            f.ClientSize += new Size(100, 50);
             Assert.Equal(view + new Size(100, 50), pb.Size);
-            r.ResizeReq(new Size(-150, -80));
+            f.ClientSize -= new Size(150, 80);
             Assert.Equal(view + new Size(-50, -30), pb.Size);
         }
-        finally { f.Close(); }
+        finally { TestFiles.AnswerDialogs(f.Close); }
+    }
+
+    [Fact]
+    public void AboutBoxShowsNameVersionDateAndCopyright()
+    {
+        var (f, r) = Start(null);
+        try
+        {
+            string Shown = "";
+            TestFiles.AnswerDialogs(Menu(f, "バージョン情報").PerformClick, d =>
+            {
+                Shown = d.Text + string.Concat(d.Controls.Cast<Control>().Select(c => "|" + c.Text));
+                d.Close();
+            });
+            foreach (string s in new[] { "回転専科 のバージョン情報", "Version 2.2.5", "2020/04/15", "2012" }) Assert.Contains(s, Shown);
+        }
+        finally { TestFiles.AnswerDialogs(f.Close); }
     }
 
     [Fact]

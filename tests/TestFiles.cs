@@ -79,4 +79,23 @@ static class TestFiles
         finally { timer.Stop(); timer.Dispose(); }
         return seen;
     }
+
+    // An answer for AnswerDialogs: the n-th of Mono's file dialogs gets the n-th file (and the entry
+    // of its type list, when the list has it); every other box gets the result.
+    // The tests' pictures have lower-case extensions, which the programs' upper-case filters do
+    // not list: Mono's file dialog can hang when it closes while making thumbnails of what it lists.
+    public static Action<Form> Pick(DialogResult result, int type, params string[] files)
+    {
+        int n = 0;
+        return f =>
+        {
+            var boxes = f.Controls.OfType<ComboBox>().ToList();
+            if (boxes.Count < 2) { f.DialogResult = result; f.Close(); return; }
+            if (type >= 0 && type < boxes[0].Items.Count) boxes[0].SelectedIndex = type;
+            boxes[1].Text = files[n++];
+            f.Controls.OfType<Button>().ElementAt(1).PerformClick();
+        };
+    }
+
+    public static Action<Form> Pick(string file) => Pick(DialogResult.OK, -1, file);
 }

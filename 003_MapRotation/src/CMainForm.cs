@@ -97,14 +97,14 @@ namespace MapRotation {
       // Set only after OldClientSize is stored, so the first handled resize has a valid base size.
       Init = true;
 
-      // Save starts disabled, and only the open-menu handler enables it. A file opened from the
-      // command line therefore leaves it disabled.
+      // Save starts disabled; a file opened from the command line or the open menu enables it.
       ファイルに保存ToolStripMenuItem.Enabled = false;
 
       // A null or empty value means no argument was given.
       if (!string.IsNullOrEmpty(InitOpenFile)) {
         //-OpenFile
         RotationView.OpenFile(InitOpenFile);
+        ファイルに保存ToolStripMenuItem.Enabled = true;
       }
     }
 
@@ -123,7 +123,7 @@ namespace MapRotation {
 
           //-OpenFile----------------------------------
           RotationView.OpenFile(FileDlg.FileName);
-          // Enabled for any file picked in the dialog, because OpenFile returns nothing to check.
+          // Enabled for any file picked in the dialog; FileSave saves nothing while no picture is open.
           ファイルに保存ToolStripMenuItem.Enabled = true;
         }
       }

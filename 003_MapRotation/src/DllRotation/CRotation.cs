@@ -76,9 +76,12 @@ namespace DllRotation {
     }
 
     /// <summary>
-    /// 表示中の画像をファイルに保存する
+    /// 表示中の画像をファイルに保存する(画像が無ければ何もしない)
     /// </summary>
     public void FileSave() {
+      if (OriginalDIB == null) {
+        return;
+      }
       SaveFileDialog SFD = new SaveFileDialog() {
         Filter = "Image Files(*.BMP)|*.BMP|Image Files(*.JPG)|*.JPG|Image Files(*.GIF)|*.GIF|Image Files(*.TIF)|*.TIF",
         FilterIndex = 2
