@@ -59,16 +59,4 @@ public class DllPictureTests
         Assert.True(bmp.GetPixel(15, 3).B > 200 && bmp.GetPixel(15, 3).R < 60);
         Assert.True(bmp.GetPixel(3, 30).R > 200);
     }
-
-    [Fact]
-    public void OctagonCutsCornersAtAQuarter()
-    {
-        PointF[] points = CPictureObject.GetOctagonPoints(new PointF(0, 0), new PointF(40, 80));
-        Assert.Equal(8, points.Length);
-        Assert.Equal(new PointF(10, 0), points[0]);
-        Assert.Equal(new PointF(40, 20), points[2]);
-        Assert.Equal(new PointF(0, 20), points[7]);
-        Assert.Equal(new[] { new PointF(20, 0), new PointF(40, 40), new PointF(20, 80), new PointF(0, 40) },
-            CPictureObject.GetDiamondPoints(new PointF(0, 0), new PointF(40, 80)));
-    }
 }

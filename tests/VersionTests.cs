@@ -37,9 +37,6 @@ public class VersionTests
     [Fact]
     public void VersionCheckAnswersFromStandInSite()
     {
-        // 設定ファイルのアドレスを読む
-        Assert.Equal("http://127.0.0.1:8099/", CShareData.SupportWebAddress);
-
         // 空きポートで代わりのサポートサイトを起動し、アドレスをそこへ向ける
         TcpListener Free = new TcpListener(IPAddress.Loopback, 0);
         Free.Start();

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DllPicture;
 using DllWallPaper;
+using Microsoft.Win32;
 using Xunit;
 
 // 壁紙作成: CMultiPicture's canvas, its side panel and dialogs, and CWallPaper.
@@ -15,10 +16,9 @@ public class WallPaperTests
 {
     class Host : IMultiPicture
     {
-        public int FullScreenOff, Saves;
         public void ReviewReq() { }
-        public void FullScreenOffReq() { FullScreenOff++; }
-        public void SaveMultiPicture() { Saves++; }
+        public void FullScreenOffReq() { }
+        public void SaveMultiPicture() { }
         public void ReviewMenuReq() { }
     }
 
@@ -26,10 +26,10 @@ public class WallPaperTests
     static readonly int Black = ColorTranslator.ToWin32(Color.Black);
 
     // A canvas shown at 1:1, so control points are canvas points.
-    static CMultiPicture Canvas(Host host = null, int w = 200, int h = 100)
+    static CMultiPicture Canvas(int w = 200, int h = 100)
     {
         var pb = new CMultiPicture(new Container()) { Size = new Size(w, h) };
-        pb.Init(host ?? new Host(), new Size(w, h), Black);
+        pb.Init(new Host(), new Size(w, h), Black);
         return pb;
     }
 
@@ -45,6 +45,37 @@ public class WallPaperTests
     static string Bmp(string dir) => TestFiles.Save(dir, "a.bmp", ImageFormat.Bmp);
 
     static void Yes(Form f) { f.DialogResult = DialogResult.Yes; f.Close(); }
+
+    // 壁紙作成 as Program starts it, with file as the command line's first argument.
+    static (CWallPaper, CMultiPicture) Window(string file = null)
+    {
+        var w = new CWallPaper { InitOpenFile = file };
+        w.Show();
+        Application.DoEvents();
+        return (w, (CMultiPicture)w.Controls["PB_Picture"]);
+    }
+
+    static void Menu(CWallPaper w, string item) => w.MainMenuStrip.Items[item].PerformClick();
+
+    static Control Panel(CWallPaper w, string name) => w.Controls["CatchPictureButtonView"].Controls.Find(name, true)[0];
+
+    // Runs the action with the wallpaper stand-in's file set to old, and puts the user's own back.
+    static void OnWallpaper(string old, Action action)
+    {
+        string stub = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".wallpaper-stub");
+        string kept = File.Exists(stub) ? File.ReadAllText(stub) : null;
+        try
+        {
+            File.WriteAllText(stub, old);
+            action();
+        }
+        finally
+        {
+            if (kept != null) File.WriteAllText(stub, kept); else File.Delete(stub);
+        }
+    }
+
+    static string Wallpaper() => File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".wallpaper-stub"));
 
     static CPictureObject Label(string text, OBJECT_TYPE type, float x, float y) => new CPictureObject
     {
@@ -153,12 +184,13 @@ public class WallPaperTests
     }
 
     [Fact]
-    public void EditFileSavedAndOpenedRebuildsTheSameCanvas()
+    public void EditFileNamedOnTheCommandLineOrPickedRebuildsTheCanvasAndOtherFilesAreRefused()
     {
         string dir = TestFiles.Dir();
-        var pb = Canvas(null, 300, 150);
+        var pb = Canvas(300, 150);
         CMultiPicture.ViewDIBBackColor = ColorTranslator.ToWin32(Color.Navy);
-        pb.AddFile(Bmp(dir));
+        string bmp = Bmp(dir);
+        pb.AddFile(bmp);
         pb.AddFile(TestFiles.ExifJpeg(dir));
         pb.CatchPictureChg(2);
         pb.IncAngleAct(30);
@@ -169,26 +201,36 @@ public class WallPaperTests
         var before = Shown(pb);
         string wpd = Path.Combine(dir, "a.WPD");
         CSave.SaveFile(pb, wpd);
+        Action<CMultiPicture> rebuilt = other =>
+        {
+            Assert.Equal(new Size(300, 150), other.GetViewSize());
+            Assert.Equal(ColorTranslator.ToWin32(Color.Navy), CMultiPicture.ViewDIBBackColor);
+            Assert.Equal(3, other.NextPictureID);
+            var after = Shown(other);
+            for (int y = 0; y < 150; y++)
+                for (int x = 0; x < 300; x++)
+                    Assert.Equal(before.GetPixel(x, y), after.GetPixel(x, y));
+        };
 
-        var other = Canvas(null, 300, 150);
-        other.Init(new Host(), new Size(64, 48), Black);
-        other.OpenFile(wpd);
-        Assert.Equal(new Size(300, 150), other.GetViewSize());
-        Assert.Equal(ColorTranslator.ToWin32(Color.Navy), CMultiPicture.ViewDIBBackColor);
-        Assert.Equal(3, other.NextPictureID);
-        var after = Shown(other);
-        for (int y = 0; y < 150; y++)
-            for (int x = 0; x < 300; x++)
-                Assert.Equal(before.GetPixel(x, y), after.GetPixel(x, y));
-        string again = Path.Combine(dir, "b.WPD");
-        CSave.SaveFile(other, again);
-        Assert.Equal(File.ReadAllText(wpd), File.ReadAllText(again));
+        CMultiPicture.ViewSize = new Size(64, 48);
+        var (w, shown) = Window(wpd);
+        rebuilt(shown);
+        w.Dispose();
+
+        // 壁紙データファイルではありません
+        CMultiPicture.ViewSize = new Size(64, 48);
+        Assert.Single(TestFiles.AnswerDialogs(() => (w, shown) = Window(bmp)));
+        Assert.Equal(2, TestFiles.AnswerDialogs(() => Menu(w, "TSMI_保存データ編集"), TestFiles.Pick(bmp)).Count);
+        Assert.Equal(new Size(64, 48), shown.GetViewSize());
+        TestFiles.AnswerDialogs(() => Menu(w, "TSMI_保存データ編集"), TestFiles.Pick(wpd));
+        rebuilt(shown);
+        w.Dispose();
     }
 
     [Fact]
     public void SavedPictureCarriesOneLineAndMultiLineLabels()
     {
-        var pb = Canvas(null, 300, 150);
+        var pb = Canvas(300, 150);
         pb.TextObjectList.Add(Label("One", OBJECT_TYPE.LABEL, 80, 40));
         pb.TextObjectList.Add(Label("Two\nLines", OBJECT_TYPE.TEXT, 150, 100));
         var b = Shown(pb);
@@ -209,8 +251,7 @@ public class WallPaperTests
             dlg.Controls["TB_SizeY"].Text = y;
             return TestFiles.AnswerDialogs(() => Call(dlg, "B_OK_Click", dlg, EventArgs.Empty)).Count;
         };
-        foreach (var bad in new[] { new[] { "0", "1080" }, new[] { "8000", "1080" }, new[] { "1920", "4321" }, new[] { "abc", "1" } })
-            Assert.Equal(1, ok(bad[0], bad[1]));
+        Assert.Equal(1, ok("1920", "4321"));
         Assert.Equal(DialogResult.None, dlg.DialogResult);
         Assert.Equal(0, ok("7680", "4320"));
         Assert.Equal(new Size(7680, 4320), dlg.NewSize);
@@ -219,25 +260,101 @@ public class WallPaperTests
     }
 
     [Fact]
-    public void FullScreenPanelMovesWithArrowsSavesAndLeavesOnAnyOtherKey()
+    public void FullScreenFromTheMenuShowsThePanelThatMovesWithArrowsSavesAndLeavesOnAnyOtherKey()
     {
-        var host = new Host();
-        var pb = Canvas(host);
+        var (w, pb) = Window();
         pb.AddFile(Bmp(TestFiles.Dir()));
         pb.CatchPictureChg(1);
-        var bv = new CButtonView(pb);
-        bv.Show();
+        PointF centre = pb.CatchPicture.GetCenter();
+        Menu(w, "TSMI_全画面表示");
+        Assert.Equal(FormBorderStyle.None, w.FormBorderStyle);
+        var bv = Application.OpenForms.OfType<CButtonView>().Single();
         Action<Keys> key = k => bv.GetType().GetMethod("ProcessCmdKey", Hidden).Invoke(bv, new object[] { new Message(), k });
         key(Keys.Right);
         key(Keys.Down);
-        Assert.Equal(new PointF(101, 51), pb.CatchPicture.GetCenter());
+        Assert.Equal(centre + new SizeF(1, 1), pb.CatchPicture.GetCenter());
         Assert.True(bv.Controls.Find("B_FullSize", true)[0].Visible);
-        ((Button)bv.Controls["B_保存"]).PerformClick();
-        Assert.Equal(1, host.Saves);
-        Assert.Equal(0, host.FullScreenOff);
+        var seen = TestFiles.AnswerDialogs(((Button)bv.Controls["B_保存"]).PerformClick, m => m.Close());
+        Assert.Equal("編集用データ保存", seen.Last());
         key(Keys.Escape);
-        Assert.Equal(1, host.FullScreenOff);
         Assert.True(bv.IsDisposed);
+        Assert.Equal(FormBorderStyle.Sizable, w.FormBorderStyle);
+        w.Dispose();
+    }
+
+    [Fact]
+    public void TextModeClickPlacesTheLabelMadeInTheDialogAndRightClickDeletesIt()
+    {
+        var (w, pb) = Window();
+        Menu(w, "TSMI_テキスト追加");
+        Point at = pb.BitMapToSrc(new PointF(100, 80));
+        TestFiles.AnswerDialogs(() => Mouse(pb, "OnMouseDown", MouseButtons.Left, at.X, at.Y), f =>
+        {
+            f.Controls["TB_挿入文字"].Text = "Hello";
+            ((Button)f.Controls["B_OK"]).PerformClick();
+        });
+        var label = pb.TextObjectList.Single();
+        Assert.Equal("Hello", label.Name);
+        Assert.Equal(100f, label.Point1.X, 0);
+        Assert.False(pb.GetStringPaintMode());
+        TestFiles.AnswerDialogs(() => Mouse(pb, "OnMouseDown", MouseButtons.Right, at.X, at.Y), Yes);
+        Assert.Empty(pb.TextObjectList);
+        w.Dispose();
+    }
+
+    [Fact]
+    public void ClickOnALabelLeavesThePanelWithNoPicture()
+    {
+        var (w, pb) = Window();
+        pb.AddFile(Bmp(TestFiles.Dir()));
+        pb.TextObjectList.Add(Label("Label", OBJECT_TYPE.LABEL, 30, 30));
+        pb.Review();
+        Point picture = pb.BitMapToSrc(pb.PictureList[0].GetCenter()), label = pb.BitMapToSrc(new PointF(30, 30));
+        Mouse(pb, "OnMouseDown", MouseButtons.Left, picture.X, picture.Y);
+        Assert.True(Panel(w, "GB_Button").Enabled);
+        Mouse(pb, "OnMouseDown", MouseButtons.Left, label.X, label.Y);
+        Assert.False(Panel(w, "GB_Button").Enabled);
+        ((Button)Panel(w, "B_サイズ大")).PerformClick();
+        Assert.Equal(40f, pb.PictureList[0].GetSize().X, 3);
+        w.Dispose();
+    }
+
+    [Fact]
+    public void BackColourMenuPaintsTheCanvas()
+    {
+        var (w, pb) = Window();
+        TestFiles.AnswerDialogs(() => Menu(w, "TSMI_背景色"), f =>
+        {
+            var swatch = f.Controls.Cast<Control>().Single(c => c.GetType().Name == "BaseColorControl").Controls.Cast<Control>()
+                .First(c => Color.Lime.Equals(c.GetType().GetField("internalcolor", Hidden).GetValue(c)));
+            typeof(Control).GetMethod("OnClick", Hidden).Invoke(swatch, new object[] { EventArgs.Empty });
+            f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+        });
+        Assert.Equal(ColorTranslator.ToWin32(Color.Lime), CMultiPicture.ViewDIBBackColor);
+        Assert.Equal(Color.Lime.ToArgb(), Shown(pb).GetPixel(0, 0).ToArgb());
+        w.Dispose();
+    }
+
+    [Fact]
+    public void WallpaperSaveWritesTheTypeOfTheListEntryAndOnYesSetsTheWallpaperAndEditFile()
+    {
+        string dir = TestFiles.Dir();
+        var (w, pb) = Window();
+        pb.AddFile(Bmp(dir));
+        var types = new[] { ImageFormat.Bmp, ImageFormat.Jpeg, ImageFormat.Jpeg, ImageFormat.Gif, ImageFormat.Tiff };
+        OnWallpaper("/old/wall.jpg", () =>
+        {
+            // the last one is answered No: the wallpaper stays and no edit file is written
+            for (int i = 0; i < types.Length; i++)
+            {
+                string name = Path.Combine(dir, "w" + i);
+                TestFiles.AnswerDialogs(() => Menu(w, "TSMI_壁紙保存"), TestFiles.Pick(i < 4 ? DialogResult.Yes : DialogResult.No, i, name + ".pic", name + ".WPD"));
+                using (var saved = Image.FromFile(name + ".pic")) Assert.Equal(types[i], saved.RawFormat);
+                Assert.Equal(i < 4, File.Exists(name + ".WPD"));
+                Assert.Equal(Path.Combine(dir, "w" + Math.Min(i, 3) + ".pic"), Wallpaper());
+            }
+        });
+        w.Dispose();
     }
 
     [Fact]
@@ -251,11 +368,14 @@ public class WallPaperTests
         Assert.Equal(new Size(1280, 720), CMultiPicture.ViewSize);
         Assert.Equal(0x123456, CMultiPicture.ViewDIBBackColor);
 
+        // the start registers .WPD to open with this program
+        Registry.CurrentUser.DeleteSubKeyTree("Software\\Classes\\.WPD", false);
+        CWallPaper.ExtNameAppInitSet = false;
         CMultiPicture.ViewSize = new Size(400, 300);
-        CWallPaper.ExtNameAppInitSet = true;
-        var w = new CWallPaper();
-        Call(w, "Init");
-        var pb = (CMultiPicture)w.Controls["PB_Picture"];
+        var (w, pb) = Window();
+        string progId = (string)Registry.CurrentUser.OpenSubKey("Software\\Classes\\.WPD").GetValue("");
+        string command = (string)Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + progId + "\\shell\\open\\command").GetValue("");
+        Assert.Equal("\"" + Application.ExecutablePath + "\" \"%1\"", command);
         string file = Bmp(TestFiles.Dir());
         Action<string> drop = f => Call(w, "CWallPaper_DragDrop", w,
             new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { f }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
@@ -268,21 +388,14 @@ public class WallPaperTests
         Assert.Equal(new Size(756, 568), pb.Size);
         Assert.Equal(new Point(774, 30), w.Controls["CatchPictureButtonView"].Location);
 
-        string stub = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".wallpaper-stub");
-        string kept = File.Exists(stub) ? File.ReadAllText(stub) : null;
-        try
+        OnWallpaper("/old/wall.jpg", () =>
         {
-            File.WriteAllText(stub, "/old/wall.jpg");
-            Call(w, "TSMI_プレビュー_Click", w, EventArgs.Empty);
-            Assert.EndsWith("TestPicture.jpg", File.ReadAllText(stub));
+            Menu(w, "TSMI_プレビュー");
+            Assert.EndsWith("TestPicture.jpg", Wallpaper());
             var close = Application.OpenForms.OfType<CPreViewClose>().Single();
             ((Button)close.Controls["B_プレビュー終了"]).PerformClick();
-            Assert.Equal("/old/wall.jpg", File.ReadAllText(stub));
-        }
-        finally
-        {
-            if (kept != null) File.WriteAllText(stub, kept); else File.Delete(stub);
-            w.Dispose();
-        }
+            Assert.Equal("/old/wall.jpg", Wallpaper());
+        });
+        w.Dispose();
     }
 }

@@ -433,6 +433,7 @@ namespace DllPicture {
                         if (SelectTextObjectNumber >= 0) {
                             CatchPicture = null;
                             UpdatePictureObject(true);
+                            MultiPictureInterfase.ReviewReq();
                             return;
                         } else {
                             TrimmingLineMoveMode = CatchPicture != null ? GetMousePosition(BitMapPointF, CatchPicture.TrimmingLine) : 0;
