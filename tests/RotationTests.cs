@@ -24,12 +24,7 @@ public class RotationTests
     }
 
     // 200x100 の BMP
-    static string Bmp()
-    {
-        string bmp = Path.Combine(TestFiles.Dir(), "p.bmp");
-        TestFiles.Picture(200, 100).Save(bmp, ImageFormat.Bmp);
-        return bmp;
-    }
+    static string Bmp() => TestFiles.Save(TestFiles.Dir(), "p.bmp", ImageFormat.Bmp, 200, 100);
 
     // Program と同じく CMainForm を起動する(File はコマンドラインの最初の引数)
     static (CMainForm, CRotation) Start(string File)
@@ -100,9 +95,7 @@ public class RotationTests
                 Choose(f, "ファイルを開く", TestFiles.ExifJpeg(Folder, mm, 200, 100));
                 Assert.Equal(new Size(100, 200), Shown(r).Size);
             }
-            string gif = Path.Combine(Folder, "p.gif");
-            TestFiles.Picture(200, 100).Save(gif, ImageFormat.Gif);
-            Choose(f, "ファイルを開く", gif);
+            Choose(f, "ファイルを開く", TestFiles.Save(Folder, "p.gif", ImageFormat.Gif, 200, 100));
             using (var b = Shown(r))
             {
                 Assert.Equal(new Size(200, 100), b.Size);

@@ -28,10 +28,10 @@ static class TestFiles
         return bmp;
     }
 
-    public static string Save(string dir, string name, ImageFormat format)
+    public static string Save(string dir, string name, ImageFormat format, int width = 40, int height = 20)
     {
         string file = Path.Combine(dir, name);
-        using (var bmp = Picture()) bmp.Save(file, format);
+        using (var bmp = Picture(width, height)) bmp.Save(file, format);
         return file;
     }
 

@@ -59,23 +59,25 @@ public class WallPaperTests
 
     static Control Panel(CWallPaper w, string name) => w.Controls["CatchPictureButtonView"].Controls.Find(name, true)[0];
 
+    // The file in which the wallpaper stand-in keeps the wallpaper's path.
+    static readonly string Stub = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".wallpaper-stub");
+
     // Runs the action with the wallpaper stand-in's file set to old, and puts the user's own back.
     static void OnWallpaper(string old, Action action)
     {
-        string stub = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".wallpaper-stub");
-        string kept = File.Exists(stub) ? File.ReadAllText(stub) : null;
+        string kept = File.Exists(Stub) ? File.ReadAllText(Stub) : null;
         try
         {
-            File.WriteAllText(stub, old);
+            File.WriteAllText(Stub, old);
             action();
         }
         finally
         {
-            if (kept != null) File.WriteAllText(stub, kept); else File.Delete(stub);
+            if (kept != null) File.WriteAllText(Stub, kept); else File.Delete(Stub);
         }
     }
 
-    static string Wallpaper() => File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".wallpaper-stub"));
+    static string Wallpaper() => File.ReadAllText(Stub);
 
     static CPictureObject Label(string text, OBJECT_TYPE type, float x, float y) => new CPictureObject
     {
