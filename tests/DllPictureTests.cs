@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -16,15 +17,24 @@ public class DllPictureTests
     }
 
     [Theory]
-    [InlineData(PixelFormat.Format24bppRgb)]
-    [InlineData(PixelFormat.Format32bppRgb)]
-    public void DIBDataReadsAndWritesBitmaps(PixelFormat format)
+    [InlineData(PixelFormat.Format24bppRgb, 40)]
+    [InlineData(PixelFormat.Format32bppRgb, 40)]
+    [InlineData(PixelFormat.Format32bppRgb, 108)]   // a longer info header with colour masks, as picture editors write
+    public void DIBDataReadsAndWritesBitmaps(PixelFormat format, int infoSize)
     {
         using (var picture = TestFiles.Picture())
         using (var source = picture.Clone(new Rectangle(0, 0, 39, 20), format))
         {
             var ms = new MemoryStream();
             source.Save(ms, ImageFormat.Bmp);
+            byte[] saved = ms.ToArray(), b = new byte[saved.Length + infoSize - 40];
+            Array.Copy(saved, b, 54);
+            Array.Copy(saved, 54, b, 14 + infoSize, saved.Length - 54);
+            if (infoSize > 40)
+                foreach (var (at, value) in new[] { (10, 14 + infoSize), (14, infoSize), (30, 3), (54, 0xFF0000), (58, 0xFF00), (62, 0xFF) })
+                    BitConverter.GetBytes(value).CopyTo(b, at);
+            ms = new MemoryStream();
+            ms.Write(b, 0, b.Length);
 
             var dib = new CDIBData();
             dib.SetDIBData(ms);

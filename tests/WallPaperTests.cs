@@ -314,10 +314,17 @@ public class WallPaperTests
         Point picture = pb.BitMapToSrc(pb.PictureList[0].GetCenter()), label = pb.BitMapToSrc(new PointF(30, 30));
         Mouse(pb, "OnMouseDown", MouseButtons.Left, picture.X, picture.Y);
         Assert.True(Panel(w, "GB_Button").Enabled);
+        // a press on the trimming edge, then the label: the next press on the picture chooses it again
+        pb.Set_F_トリミング_四角(true);
+        Point edge = pb.BitMapToSrc(new PointF(pb.PictureList[0].GetStartPoint().X + 5, pb.PictureList[0].GetCenter().Y));
+        Mouse(pb, "OnMouseDown", MouseButtons.Left, edge.X, edge.Y);
+        Mouse(pb, "OnMouseUp", MouseButtons.Left, edge.X, edge.Y);
         Mouse(pb, "OnMouseDown", MouseButtons.Left, label.X, label.Y);
         Assert.False(Panel(w, "GB_Button").Enabled);
         ((Button)Panel(w, "B_サイズ大")).PerformClick();
         Assert.Equal(40f, pb.PictureList[0].GetSize().X, 3);
+        Mouse(pb, "OnMouseDown", MouseButtons.Left, edge.X, edge.Y);
+        Assert.True(Panel(w, "GB_Button").Enabled);
         w.Dispose();
     }
 
@@ -397,6 +404,7 @@ public class WallPaperTests
             var close = Application.OpenForms.OfType<CPreViewClose>().Single();
             ((Button)close.Controls["B_プレビュー終了"]).PerformClick();
             Assert.Equal("/old/wall.jpg", Wallpaper());
+            pb.DrawToBitmap(new Bitmap(10, 10), new Rectangle(0, 0, 10, 10));   // the window shows its picture again
         });
         w.Dispose();
     }

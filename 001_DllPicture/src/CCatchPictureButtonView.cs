@@ -87,6 +87,7 @@ namespace DllPicture
                 TB_中心Y.Text = "";
                 TB_サイズX.Text = "";
                 TB_サイズY.Text = "";
+                TB_回転角度.Text = "";
                 TB_配置順序.Text = "";
                 B_画像削除.Enabled = false;
             }

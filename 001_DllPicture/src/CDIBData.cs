@@ -80,6 +80,7 @@ namespace DllPicture
             SPictureBuffer.SetBuffer(SPicture.GetBuffer());
 
             GetHeader(SPictureBuffer);
+            SPictureBuffer.SetReadPointer((int)BfOffBits);
             if((BfType == 0x4D42) && (BiBitCount == 32) && IsPixelDataInRange(SPicture.Length, 4))
             {
                 DIBSetup((int)BiWidth, (int)BiHeight);
@@ -140,7 +141,7 @@ namespace DllPicture
                 return false;
             }
             long RowBytes = ((long)BiWidth * BytesPerPixel + 3) / 4 * 4;
-            long Available = StreamLength - 54;
+            long Available = StreamLength - BfOffBits;
             if ((Available <= 0) || (RowBytes > Available))
             {
                 return false;
@@ -189,15 +190,15 @@ namespace DllPicture
             Output.SetDataUInt(Size);
             Output.SetDataUShort(this.BfReserved1);
             Output.SetDataUShort(this.BfReserved2);
-            Output.SetDataUInt(this.BfOffBits);
+            Output.SetDataUInt(54);
 
             // Bitmap-Info-Header
-            Output.SetDataUInt(this.BiSize);
+            Output.SetDataUInt(40);
             Output.SetDataUInt(Width);
             Output.SetDataUInt(Height);
             Output.SetDataUShort(1);
             Output.SetDataUShort(24);
-            Output.SetDataUInt(this.BiCompression);
+            Output.SetDataUInt(0);
             Output.SetDataUInt(0);
             Output.SetDataUInt(this.BiXPelsPerMeter);
             Output.SetDataUInt(this.BiYPelsPerMeter);
@@ -209,7 +210,7 @@ namespace DllPicture
 
         public void SetInitHeader(int Width, int Height)
         {
-            int Rest = (DIBWidth*3)%4;
+            int Rest = (Width*3)%4;
             if(Rest > 0)
             {
                 Rest = 4 - Rest;

@@ -39,6 +39,7 @@ namespace DllPicture {
 			DllShare.CBuffer PictureBuffer = new DllShare.CBuffer(0);
 			PictureBuffer.SetBuffer(SPicture.GetBuffer()); 
 			GetHeader(PictureBuffer);
+			PictureBuffer.SetReadPointer((int)BfOffBits);
 			if( BfType == 0x4D42 ) {
 				if( BiBitCount == 32 && HasPixelData( SPicture.Length, 4 ) ) {
 					DIBSetup( BiWidth, BiHeight );
@@ -88,7 +89,7 @@ namespace DllPicture {
 				return( false );
 			}
 			long RowSize = ((long)BiWidth * BytesPerPixel + 3) / 4 * 4;
-			return( 54 + RowSize * BiHeight <= Length );
+			return( BfOffBits + RowSize * BiHeight <= Length );
 		}
 		//----------------------------------------------------------
 		// ファイルヘッダを取得
@@ -119,17 +120,17 @@ namespace DllPicture {
 			uint FileSize = (uint)((uint)((Width * 3) + Rest) * Height + 54);
 			// ファイルヘッダ整合
 			DllShare.CBuffer TempBuffer = new DllShare.CBuffer((int)FileSize);
-			TempBuffer.SetDataUShort(BfType);
+			TempBuffer.SetDataUShort(0x4D42);
 			TempBuffer.SetDataUInt(FileSize);
 			TempBuffer.SetDataUShort(BfReserved1);
 			TempBuffer.SetDataUShort(BfReserved2);
-			TempBuffer.SetDataUInt(BfOffBits);
-			TempBuffer.SetDataUInt(BiSize);
+			TempBuffer.SetDataUInt(54);
+			TempBuffer.SetDataUInt(40);
 			TempBuffer.SetDataUInt(Width);
 			TempBuffer.SetDataUInt(Height);
-			TempBuffer.SetDataUShort(BiPlanes);
+			TempBuffer.SetDataUShort(1);
 			TempBuffer.SetDataUShort(24);
-			TempBuffer.SetDataUInt(BiCompression);
+			TempBuffer.SetDataUInt(0);
 			TempBuffer.SetDataUInt(0);
 			TempBuffer.SetDataUInt(BiXPelsPerMeter);
 			TempBuffer.SetDataUInt(BiYPelsPerMeter);

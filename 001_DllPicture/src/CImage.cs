@@ -16,7 +16,11 @@ namespace DllPicture
                 using (System.IO.FileStream fsImage =
                     new System.IO.FileStream(FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
-                    Image = Image.FromStream(fsImage);
+                    //画像はストリームを使い続けるので、閉じないメモリ上のコピーから読む
+                    System.IO.MemoryStream msImage = new System.IO.MemoryStream();
+                    fsImage.CopyTo(msImage);
+                    msImage.Position = 0;
+                    Image = Image.FromStream(msImage);
                 }
             }
             catch
@@ -56,7 +60,11 @@ namespace DllPicture
                         //回転後の画像のバイトストリームを返す
                         System.IO.MemoryStream ms = new System.IO.MemoryStream();
                         //パレット形式(GIFなど)もCDIBDataが読める32bitにする
-                        new Bitmap(Image).Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+                        using (Bitmap Bitmap32 = new Bitmap(Image))
+                        {
+                            Bitmap32.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+                        }
+                        Image.Dispose();
                         return ms;
                     }
                 }

@@ -479,6 +479,7 @@ namespace DllPicture {
             if (Number >= 0) {
                 CText Text = new CText(TextObjectList[Number]);
                 if (Text.ShowDialog() == DialogResult.OK) { Refresh(); }
+                Text.Dispose();
             }
         }
 
@@ -497,12 +498,12 @@ namespace DllPicture {
 
         public bool Picture_MouseMove(MouseEventArgs e, PointF BitMapPoint) {
             if (StringPaintMode) {
-                Cursor = new Cursor(new System.IO.MemoryStream(Properties.Resources.CursorSelectText));
+                Cursor = CursorSelectText;
                 return false;
             } else {
                 if (e.Button == MouseButtons.None) {
                     if (GetMousePositionText(BitMapPoint, TextObjectList) >= 0) {
-                        Cursor = new Cursor(new System.IO.MemoryStream(Properties.Resources.CursorSelectText));
+                        Cursor = CursorSelectText;
                         return false;
                     }
                     if (CatchPicture != null) {
@@ -510,15 +511,15 @@ namespace DllPicture {
                         switch (TrimmingLineMoveMode) {
                             case 1:
                             case 2:
-                                Cursor = new Cursor(new System.IO.MemoryStream(Properties.Resources.CursorTate));
+                                Cursor = CursorTate;
                                 return false;
                             case 3:
                             case 4:
-                                Cursor = new Cursor(new System.IO.MemoryStream(Properties.Resources.CursorYoko));
+                                Cursor = CursorYoko;
                                 return false;
                             default:
                                 if (TrimmingLineMoveMode >= 100) {
-                                    Cursor = new Cursor(new System.IO.MemoryStream(Properties.Resources.CursorMaru));
+                                    Cursor = CursorMaru;
                                     return false;
                                 } else {
                                     Cursor = Cursors.Default;
@@ -568,11 +569,14 @@ namespace DllPicture {
         }
 
         public Image GetViewImage() {
-            BitMapPicture = new Bitmap(Image.FromStream(ViewData.GetBitMapDataAll()));
-            Graphics g = Graphics.FromImage(BitMapPicture);
-            g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-            RealViewObject(g, TextObjectList);
-            return BitMapPicture;
+            // 表示中の画像とは別に作る(呼び出し側が破棄する)
+            Image ViewImage;
+            using (Image SrcImage = Image.FromStream(ViewData.GetBitMapDataAll())) { ViewImage = new Bitmap(SrcImage); }
+            using (Graphics g = Graphics.FromImage(ViewImage)) {
+                g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+                RealViewObject(g, TextObjectList);
+            }
+            return ViewImage;
         }
 
         // ********************* 　イニシャライザ　********************* 

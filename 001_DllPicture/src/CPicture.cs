@@ -28,11 +28,13 @@ namespace DllPicture
 
         public Image GetViewImage()
         {
-            this.BitMapPicture = Image.FromStream(this.DIBData.GetBitMapDataAll());
-            Graphics graphics = Graphics.FromImage(this.BitMapPicture);
-            graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-            this.RealViewObject(graphics, this.TextObjectList);
-            return this.BitMapPicture;
+            Image ViewImage = Image.FromStream(this.DIBData.GetBitMapDataAll());   // 表示中の画像とは別に作り、呼び出し側が破棄する
+            using (Graphics graphics = Graphics.FromImage(ViewImage))
+            {
+                graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+                this.RealViewObject(graphics, this.TextObjectList);
+            }
+            return ViewImage;
         }
 
         public bool GetStringPaintMode()
@@ -50,14 +52,14 @@ namespace DllPicture
         {
             if (this.StringPaintMode)
             {
-                this.Cursor = new Cursor(new MemoryStream(DllPicture.Properties.Resources.CursorSelectText));
+                this.Cursor = CursorSelectText;
                 return false;
             }
             if (e.Button == MouseButtons.None)
             {
                 if (GetMousePositionText(BitMapPoint, this.TextObjectList) >= 0)
                 {
-                    this.Cursor = new Cursor(new MemoryStream(DllPicture.Properties.Resources.CursorSelectText));
+                    this.Cursor = CursorSelectText;
                     return false;
                 }
             }
@@ -232,6 +234,7 @@ namespace DllPicture
                 {
                     Refresh();
                 }
+                text.Dispose();
             }
         }
 

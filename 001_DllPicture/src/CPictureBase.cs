@@ -24,6 +24,11 @@ namespace DllPicture
         protected bool MouseLeftButtonDown = false;
         private System.Windows.Forms.Timer T_MapChangeMessage;
         List<CPictureObject> PictureObjects = new List<CPictureObject>();
+        // マウスカーソル(移動のたびに作らない)
+        protected static readonly Cursor CursorSelectText = new Cursor(new MemoryStream(Properties.Resources.CursorSelectText));
+        protected static readonly Cursor CursorTate = new Cursor(new MemoryStream(Properties.Resources.CursorTate));
+        protected static readonly Cursor CursorYoko = new Cursor(new MemoryStream(Properties.Resources.CursorYoko));
+        protected static readonly Cursor CursorMaru = new Cursor(new MemoryStream(Properties.Resources.CursorMaru));
         private IContainer components = null;
         public CPictureBase()
         {
@@ -55,6 +60,7 @@ namespace DllPicture
                         if (BitMapPicture != null)
                         {
                             BitMapPicture.Dispose();
+                            BitMapPicture = null;
                         }
                         // Mono では24bitの画像を左上(0,0)に等倍で描くと何も描かれないので32bitにする
                         using (Image ViewImage = Image.FromStream(stream))
@@ -194,6 +200,7 @@ namespace DllPicture
                             Graphics.FillPath(Brush, Path);
                             PickObject1.LabelRectangle = SrcToBitMap(Path.GetBounds());
                             Path.Dispose();
+                            Format.Dispose();
                             Brush.Dispose();
                             Font.Dispose();
                         }
@@ -205,6 +212,7 @@ namespace DllPicture
                             Point PointP2 = BitMapToSrc(PickObject1.Point2);
                             Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
                             Graphics.DrawLine(Pen, PointP1, PointP2);
+                            Pen.Dispose();
                         }
                         break;
 
@@ -214,6 +222,7 @@ namespace DllPicture
                             Point PointP2 = BitMapToSrc(PickObject1.Point2);
                             Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
                             Graphics.DrawEllipse(Pen, PointP1.X, PointP1.Y, PointP2.X - PointP1.X, PointP2.Y - PointP1.Y);
+                            Pen.Dispose();
                         }
                         break;
 
@@ -223,6 +232,7 @@ namespace DllPicture
                             Point PointP2 = BitMapToSrc(PickObject1.Point2);
                             Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
                             Graphics.DrawRectangle(Pen, PointP1.X, PointP1.Y, PointP2.X - PointP1.X, PointP2.Y - PointP1.Y);
+                            Pen.Dispose();
                         }
                         break;
 
@@ -233,6 +243,7 @@ namespace DllPicture
                             PointF[] DiamondPoints = CPictureObject.GetDiamondPoints(PointP1, PointP2);
                             Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
                             Graphics.DrawPolygon(Pen, DiamondPoints);
+                            Pen.Dispose();
                         }
                         break;
 
@@ -243,6 +254,7 @@ namespace DllPicture
                             PointF[] OctagonPoints = CPictureObject.GetOctagonPoints(PointP1, PointP2);
                             Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
                             Graphics.DrawPolygon(Pen, OctagonPoints);
+                            Pen.Dispose();
                         }
                         break;
 
@@ -255,6 +267,7 @@ namespace DllPicture
                             }
                             Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
                             Graphics.DrawClosedCurve(Pen, Points, PickObject1.Tension, System.Drawing.Drawing2D.FillMode.Alternate);
+                            Pen.Dispose();
                         }
                         break;
                 }
@@ -292,6 +305,7 @@ namespace DllPicture
                         }
                         Graphics.FillPath(Brush, Path);
                         Path.Dispose();
+                        Format.Dispose();
                         Brush.Dispose();
                         Font.Dispose();
                     }

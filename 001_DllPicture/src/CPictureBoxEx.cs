@@ -39,6 +39,10 @@ namespace DllPicture
         public bool SetImage(String _FileName, uint Rotate)
         {
             FileName = _FileName;
+            if (this.Image != null)
+            {
+                this.Image.Dispose();
+            }
             this.Image = CImage.GetImage(FileName);
             if (this.Image != null)
             {

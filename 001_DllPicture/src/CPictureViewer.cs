@@ -34,6 +34,8 @@ namespace DllPicture
         public void SetImage(string _FileName) 
         {
             FileName = _FileName;
+            if (Image != null)
+                Image.Dispose();
             Image = CImage.GetImage(_FileName);
         }
 

@@ -290,6 +290,7 @@ namespace DllWallPaper
                 }
                 Image img = PB_Picture.GetViewImage();
                 img.Save(SFD.FileName, format);
+                img.Dispose();
 
                 if (MessageBox.Show("壁紙をこの画像に変更しますか？", "壁紙変更", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
@@ -464,6 +465,7 @@ namespace DllWallPaper
                 PB_Picture.ViewSizeChange(SD.NewSize);
                 ViewTextSet();
             }
+            SD.Dispose();
         }
 
         private void CWallPaper_Resize(object sender, EventArgs e)
