@@ -27,14 +27,17 @@ public class DllPictureTests
         {
             var ms = new MemoryStream();
             source.Save(ms, ImageFormat.Bmp);
-            byte[] saved = ms.ToArray(), b = new byte[saved.Length + infoSize - 40];
-            Array.Copy(saved, b, 54);
-            Array.Copy(saved, 54, b, 14 + infoSize, saved.Length - 54);
             if (infoSize > 40)
+            {
+                // the pixels move behind the longer header, which names them bit fields with BGR masks
+                byte[] saved = ms.ToArray(), b = new byte[saved.Length + infoSize - 40];
+                Array.Copy(saved, b, 54);
+                Array.Copy(saved, 54, b, 14 + infoSize, saved.Length - 54);
                 foreach (var (at, value) in new[] { (10, 14 + infoSize), (14, infoSize), (30, 3), (54, 0xFF0000), (58, 0xFF00), (62, 0xFF) })
                     BitConverter.GetBytes(value).CopyTo(b, at);
-            ms = new MemoryStream();
-            ms.Write(b, 0, b.Length);
+                ms = new MemoryStream();
+                ms.Write(b, 0, b.Length);
+            }
 
             var dib = new CDIBData();
             dib.SetDIBData(ms);

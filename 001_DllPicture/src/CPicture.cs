@@ -28,7 +28,8 @@ namespace DllPicture
 
         public Image GetViewImage()
         {
-            Image ViewImage = Image.FromStream(this.DIBData.GetBitMapDataAll());   // 表示中の画像とは別に作り、呼び出し側が破棄する
+            // 表示中の画像とは別に作る(呼び出し側が破棄する)
+            Image ViewImage = Image.FromStream(this.DIBData.GetBitMapDataAll());
             using (Graphics graphics = Graphics.FromImage(ViewImage))
             {
                 graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
