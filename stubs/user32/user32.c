@@ -2,7 +2,7 @@
  * Stand-in for the Windows desktop wallpaper setting in user32.dll (SystemParametersInfo).
  * There is no Windows desktop on this machine: this small library keeps the wallpaper's path in
  * the file $HOME/.wallpaper-stub, so SPI_GETDESKWALLPAPER returns what SPI_SETDESKWALLPAPER set
- * last. Built by 002_DllWallPaper/DllWallPaper.csproj as libuser32.so beside DllWallPaper.exe,
+ * last. Built by DllWallPaper/DllWallPaper.csproj as libuser32.so beside DllWallPaper.exe,
  * where Mono finds it for [DllImport("user32.dll")]. Other actions are not handled (returns 0).
  */
 #include <stdio.h>
