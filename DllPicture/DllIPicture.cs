@@ -1,13 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using DllPicture;
-using System.Data.SqlTypes;
-using System.Windows.Forms;
-using System.Drawing;
-using System.Drawing.Imaging;
-using System.Data.SQLite;
-using DllExifData;
-using DllShare;
 
 namespace DllPicture
 {
