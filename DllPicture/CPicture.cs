@@ -73,20 +73,20 @@ namespace DllPicture
             return false;
         }
 
-        public void PictureZoom(PointF BitMapPoint, Point Src, float Zoom1)
+        public void PictureZoom(PointF BitMapPoint, Point Src, float Zoom)
         {
-            float num = base.ViewScale;
-            base.ViewScale *= Zoom1;
+            float OldScale = base.ViewScale;
+            base.ViewScale *= Zoom;
             if (base.ViewScale > 1f)
             {
                 base.ViewScale = (int)base.ViewScale;
-                if (base.ViewScale == num)
+                if (base.ViewScale == OldScale)
                 {
-                    if (Zoom1 > 1f)
+                    if (Zoom > 1f)
                     {
                         base.ViewScale++;
                     }
-                    else if (Zoom1 < 1f)
+                    else if (Zoom < 1f)
                     {
                         base.ViewScale--;
                         if (base.ViewScale < 1f)
@@ -104,10 +104,10 @@ namespace DllPicture
             {
                 base.ViewScale = 64f;
             }
-            if (base.ViewScale != num)
+            if (base.ViewScale != OldScale)
             {
                 this.SetBitMapPoint(BitMapPoint, Src);
-                if ((base.ViewScale > 1f) || (num > 1f))
+                if ((base.ViewScale > 1f) || (OldScale > 1f))
                 {
                     this.ChangeStream();
                     this.PictureInterfaseScalechaneReq(BitMapPoint);
@@ -131,8 +131,8 @@ namespace DllPicture
             Point src = new Point(e.Location.X - base.Location.X, e.Location.Y - base.Location.Y);
             if ((((src.X > 0) && (src.X < base.Size.Width)) && (src.Y > 0)) && (src.Y < base.Size.Height))
             {
-                PointF pointf = this.SrcToBitMap(src);
-                this.SelectTextObjectNumber = GetMousePositionText(pointf, this.TextObjectList);
+                PointF BitMapPoint = this.SrcToBitMap(src);
+                this.SelectTextObjectNumber = GetMousePositionText(BitMapPoint, this.TextObjectList);
                 if (this.SelectTextObjectNumber >= 0)
                 {
                     this.TextObjectList[this.SelectTextObjectNumber].TextZoom(e.Delta);
@@ -142,7 +142,7 @@ namespace DllPicture
                 {
                     if (this.PictureInterfase != null)
                     {
-                        if (this.PictureInterfase.Picture_MouseWheel(e, pointf))
+                        if (this.PictureInterfase.Picture_MouseWheel(e, BitMapPoint))
                         {
                             base.ChangeView();
                             return;
@@ -152,11 +152,11 @@ namespace DllPicture
                     {
                         if (e.Delta < 0)
                         {
-                            this.PictureZoom(pointf, src, 1.2f);
+                            this.PictureZoom(BitMapPoint, src, 1.2f);
                         }
                         else
                         {
-                            this.PictureZoom(pointf, src, 0.8f);
+                            this.PictureZoom(BitMapPoint, src, 0.8f);
                         }
                     }
                 }
@@ -219,18 +219,18 @@ namespace DllPicture
         {
             if (this.PictureInterfase != null)
             {
-                PointF pointf = this.SrcToBitMap(e.Location);
-                this.PictureInterfase.Picture_MouseClick(pointf, e.Location, e.Button);
+                PointF BitMapPoint = this.SrcToBitMap(e.Location);
+                this.PictureInterfase.Picture_MouseClick(BitMapPoint, e.Location, e.Button);
             }
         }
 
         private void PB_MainPicture_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            PointF pointf = this.SrcToBitMap(e.Location);
-            int mousePositionText = GetMousePositionText(pointf, this.TextObjectList);
-            if (mousePositionText >= 0)
+            PointF BitMapPoint = this.SrcToBitMap(e.Location);
+            int Number = GetMousePositionText(BitMapPoint, this.TextObjectList);
+            if (Number >= 0)
             {
-                CText text = new CText(this.TextObjectList[mousePositionText]);
+                CText text = new CText(this.TextObjectList[Number]);
                 if (text.ShowDialog() == DialogResult.OK)
                 {
                     Refresh();
@@ -243,8 +243,8 @@ namespace DllPicture
         {
             if (this.PictureInterfase != null)
             {
-                PointF pointf = this.SrcToBitMap(e.Location);
-                this.PictureInterfase.Picture_MouseDown(e, pointf);
+                PointF BitMapPoint = this.SrcToBitMap(e.Location);
+                this.PictureInterfase.Picture_MouseDown(e, BitMapPoint);
                 if (e.Button == MouseButtons.Left)
                 {
                     if (this.StringPaintMode)
@@ -252,7 +252,7 @@ namespace DllPicture
                         CText text = new CText();
                         if ((text.ShowDialog() == DialogResult.OK) && !string.IsNullOrEmpty(text.TextObject.Name))
                         {
-                            text.TextObject.Point1 = pointf;
+                            text.TextObject.Point1 = BitMapPoint;
                             this.TextObjectList.Add(text.TextObject);
                             this.UpdatePictureObject(true);
                         }
@@ -260,7 +260,7 @@ namespace DllPicture
                     }
                     else
                     {
-                        this.SelectTextObjectNumber = GetMousePositionText(pointf, this.TextObjectList);
+                        this.SelectTextObjectNumber = GetMousePositionText(BitMapPoint, this.TextObjectList);
                         if (this.SelectTextObjectNumber >= 0)
                         {
                             this.UpdatePictureObject(true);
@@ -281,12 +281,12 @@ namespace DllPicture
                     }
                     else
                     {
-                        int mousePositionText = GetMousePositionText(pointf, this.TextObjectList);
-                        if (mousePositionText >= 0)
+                        int SelectObjectNumber = GetMousePositionText(BitMapPoint, this.TextObjectList);
+                        if (SelectObjectNumber >= 0)
                         {
                             if (MessageBox.Show("テキストを削除しますか？", "テキスト削除確認", MessageBoxButtons.YesNo) == DialogResult.Yes)
                             {
-                                this.TextObjectList.RemoveAt(mousePositionText);
+                                this.TextObjectList.RemoveAt(SelectObjectNumber);
                             }
                             this.UpdatePictureObject(true);
                         }
@@ -299,12 +299,12 @@ namespace DllPicture
         {
             if (this.PictureInterfase != null)
             {
-                PointF pointf = this.SrcToBitMap(e.Location);
-                if (this.Picture_MouseMove(e, pointf))
+                PointF BitMapPoint = this.SrcToBitMap(e.Location);
+                if (this.Picture_MouseMove(e, BitMapPoint))
                 {
                     Refresh();
                 }
-                else if (this.PictureInterfase.Picture_MouseMove(e, pointf))
+                else if (this.PictureInterfase.Picture_MouseMove(e, BitMapPoint))
                 {
                     base.ChangeView();
                 }
@@ -328,8 +328,8 @@ namespace DllPicture
             base.MouseLeftButtonDown = false;
             if (this.PictureInterfase != null)
             {
-                PointF pointf = this.SrcToBitMap(e.Location);
-                this.PictureInterfase.Picture_MouseUp(e, pointf, e.Button);
+                PointF BitMapPoint = this.SrcToBitMap(e.Location);
+                this.PictureInterfase.Picture_MouseUp(e, BitMapPoint, e.Button);
             }
         }
 

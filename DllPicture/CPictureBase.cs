@@ -12,7 +12,7 @@ namespace DllPicture
 {
     public class CPictureBase : CPictureBoxEx
     {
-        protected Image BitMapPicture = null;           // Ziel-Bitmap
+        protected Image BitMapPicture = null;           // View Bitmap
         protected CDIBData DIBData = null;              // BitMap Data
         protected float ViewScale = 1;                  // View Scale
         protected PointF BitMapCenter = new PointF();// Image Center
@@ -158,21 +158,21 @@ namespace DllPicture
         }
         internal void ViewObject(Graphics Graphics)
         {
-            foreach (CPictureObject PickObject1 in PictureObjects)
+            foreach (CPictureObject PickObject in PictureObjects)
             {
-                switch (PickObject1.Type)
+                switch (PickObject.Type)
                 {
                     case OBJECT_TYPE.LABEL:
                     case OBJECT_TYPE.TEXT:
                         if (ViewScale > 0)
                         {
-                            Point PointP1 = BitMapToSrc(PickObject1.Point1);
-                            Font Font = new Font(PickObject1.LabelFontName, PickObject1.LabelSize * ViewScale);
-                            SolidBrush Brush = new SolidBrush(ColorTranslator.FromWin32(PickObject1.LabelLineColor));
+                            Point PointP1 = BitMapToSrc(PickObject.Point1);
+                            Font Font = new Font(PickObject.LabelFontName, PickObject.LabelSize * ViewScale);
+                            SolidBrush Brush = new SolidBrush(ColorTranslator.FromWin32(PickObject.LabelLineColor));
 
                             System.Drawing.Drawing2D.GraphicsPath Path = new System.Drawing.Drawing2D.GraphicsPath();
                             StringFormat Format = new StringFormat();
-                            if (PickObject1.Type == OBJECT_TYPE.LABEL)
+                            if (PickObject.Type == OBJECT_TYPE.LABEL)
                             {
                                 Format.Alignment = StringAlignment.Center;
                                 Format.LineAlignment = StringAlignment.Center;
@@ -181,7 +181,7 @@ namespace DllPicture
                             {
                                 Format.LineAlignment = StringAlignment.Center;
                             }
-                            if (PickObject1.LabelVertical == false)
+                            if (PickObject.LabelVertical == false)
                             {
                                 Format.FormatFlags = 0;
                             }
@@ -189,16 +189,16 @@ namespace DllPicture
                             {
                                 Format.FormatFlags = StringFormatFlags.DirectionRightToLeft | StringFormatFlags.DirectionVertical;
                             }
-                            Path.AddString(PickObject1.Name, Font.FontFamily, (int)Font.Style, Font.Height, PointP1, Format);
-                            if (PickObject1.LabelBordering)
+                            Path.AddString(PickObject.Name, Font.FontFamily, (int)Font.Style, Font.Height, PointP1, Format);
+                            if (PickObject.LabelBordering)
                             {
-                                Pen p = new Pen(ColorTranslator.FromWin32(PickObject1.LabelBkColor), Font.Height / 8);
+                                Pen p = new Pen(ColorTranslator.FromWin32(PickObject.LabelBkColor), Font.Height / 8);
                                 p.LineJoin = System.Drawing.Drawing2D.LineJoin.Round;
                                 Graphics.DrawPath(p, Path);
                                 p.Dispose();
                             }
                             Graphics.FillPath(Brush, Path);
-                            PickObject1.LabelRectangle = SrcToBitMap(Path.GetBounds());
+                            PickObject.LabelRectangle = SrcToBitMap(Path.GetBounds());
                             Path.Dispose();
                             Format.Dispose();
                             Brush.Dispose();
@@ -208,9 +208,9 @@ namespace DllPicture
 
                     case OBJECT_TYPE.LINE:
                         {
-                            Point PointP1 = BitMapToSrc(PickObject1.Point1);
-                            Point PointP2 = BitMapToSrc(PickObject1.Point2);
-                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
+                            Point PointP1 = BitMapToSrc(PickObject.Point1);
+                            Point PointP2 = BitMapToSrc(PickObject.Point2);
+                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject.LabelLineColor), PickObject.Size);
                             Graphics.DrawLine(Pen, PointP1, PointP2);
                             Pen.Dispose();
                         }
@@ -218,9 +218,9 @@ namespace DllPicture
 
                     case OBJECT_TYPE.ELLIPSE:
                         {
-                            Point PointP1 = BitMapToSrc(PickObject1.Point1);
-                            Point PointP2 = BitMapToSrc(PickObject1.Point2);
-                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
+                            Point PointP1 = BitMapToSrc(PickObject.Point1);
+                            Point PointP2 = BitMapToSrc(PickObject.Point2);
+                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject.LabelLineColor), PickObject.Size);
                             Graphics.DrawEllipse(Pen, PointP1.X, PointP1.Y, PointP2.X - PointP1.X, PointP2.Y - PointP1.Y);
                             Pen.Dispose();
                         }
@@ -228,9 +228,9 @@ namespace DllPicture
 
                     case OBJECT_TYPE.RECTANGLE:
                         {
-                            Point PointP1 = BitMapToSrc(PickObject1.Point1);
-                            Point PointP2 = BitMapToSrc(PickObject1.Point2);
-                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
+                            Point PointP1 = BitMapToSrc(PickObject.Point1);
+                            Point PointP2 = BitMapToSrc(PickObject.Point2);
+                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject.LabelLineColor), PickObject.Size);
                             Graphics.DrawRectangle(Pen, PointP1.X, PointP1.Y, PointP2.X - PointP1.X, PointP2.Y - PointP1.Y);
                             Pen.Dispose();
                         }
@@ -238,10 +238,10 @@ namespace DllPicture
 
                     case OBJECT_TYPE.DIAMOND:
                         {
-                            Point PointP1 = BitMapToSrc(PickObject1.Point1);
-                            Point PointP2 = BitMapToSrc(PickObject1.Point2);
+                            Point PointP1 = BitMapToSrc(PickObject.Point1);
+                            Point PointP2 = BitMapToSrc(PickObject.Point2);
                             PointF[] DiamondPoints = CPictureObject.GetDiamondPoints(PointP1, PointP2);
-                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
+                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject.LabelLineColor), PickObject.Size);
                             Graphics.DrawPolygon(Pen, DiamondPoints);
                             Pen.Dispose();
                         }
@@ -249,10 +249,10 @@ namespace DllPicture
 
                     case OBJECT_TYPE.OCTAGON:
                         {
-                            Point PointP1 = BitMapToSrc(PickObject1.Point1);
-                            Point PointP2 = BitMapToSrc(PickObject1.Point2);
+                            Point PointP1 = BitMapToSrc(PickObject.Point1);
+                            Point PointP2 = BitMapToSrc(PickObject.Point2);
                             PointF[] OctagonPoints = CPictureObject.GetOctagonPoints(PointP1, PointP2);
-                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
+                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject.LabelLineColor), PickObject.Size);
                             Graphics.DrawPolygon(Pen, OctagonPoints);
                             Pen.Dispose();
                         }
@@ -260,13 +260,13 @@ namespace DllPicture
 
                     case OBJECT_TYPE.FREEFIGURE:
                         {
-                            PointF[] Points = new PointF[PickObject1.PointList.Count];
+                            PointF[] Points = new PointF[PickObject.PointList.Count];
                             for (int i = 0; i < Points.Length; i++)
                             {
-                                Points[i] = BitMapToSrc(PickObject1.PointList[i]);
+                                Points[i] = BitMapToSrc(PickObject.PointList[i]);
                             }
-                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject1.LabelLineColor), PickObject1.Size);
-                            Graphics.DrawClosedCurve(Pen, Points, PickObject1.Tension, System.Drawing.Drawing2D.FillMode.Alternate);
+                            Pen Pen = new Pen(ColorTranslator.FromWin32(PickObject.LabelLineColor), PickObject.Size);
+                            Graphics.DrawClosedCurve(Pen, Points, PickObject.Tension, System.Drawing.Drawing2D.FillMode.Alternate);
                             Pen.Dispose();
                         }
                         break;
@@ -277,17 +277,17 @@ namespace DllPicture
 
         internal void RealViewObject(Graphics Graphics, List<CPictureObject> PictureObjects)
         {
-            foreach (CPictureObject PickObject1 in PictureObjects)
+            foreach (CPictureObject PickObject in PictureObjects)
             {
-                if (PickObject1.Type == OBJECT_TYPE.LABEL || PickObject1.Type == OBJECT_TYPE.TEXT)
+                if (PickObject.Type == OBJECT_TYPE.LABEL || PickObject.Type == OBJECT_TYPE.TEXT)
                 {
                     if (ViewScale > 0)
                     {
-                        Font Font = new Font(PickObject1.LabelFontName, PickObject1.LabelSize);
-                        SolidBrush Brush = new SolidBrush(ColorTranslator.FromWin32(PickObject1.LabelLineColor));
+                        Font Font = new Font(PickObject.LabelFontName, PickObject.LabelSize);
+                        SolidBrush Brush = new SolidBrush(ColorTranslator.FromWin32(PickObject.LabelLineColor));
                         System.Drawing.Drawing2D.GraphicsPath Path = new System.Drawing.Drawing2D.GraphicsPath();
-                        StringFormat Format = new StringFormat() { Alignment = PickObject1.Type == OBJECT_TYPE.LABEL ? StringAlignment.Center : StringAlignment.Near, LineAlignment = StringAlignment.Center };
-                        if (PickObject1.LabelVertical == false)
+                        StringFormat Format = new StringFormat() { Alignment = PickObject.Type == OBJECT_TYPE.LABEL ? StringAlignment.Center : StringAlignment.Near, LineAlignment = StringAlignment.Center };
+                        if (PickObject.LabelVertical == false)
                         {
                             Format.FormatFlags = 0;
                         }
@@ -295,10 +295,10 @@ namespace DllPicture
                         {
                             Format.FormatFlags = StringFormatFlags.DirectionRightToLeft | StringFormatFlags.DirectionVertical;
                         }
-                        Path.AddString(PickObject1.Name, Font.FontFamily, (int)Font.Style, Font.Height, PickObject1.Point1, Format);
-                        if (PickObject1.LabelBordering)
+                        Path.AddString(PickObject.Name, Font.FontFamily, (int)Font.Style, Font.Height, PickObject.Point1, Format);
+                        if (PickObject.LabelBordering)
                         {
-                            Pen p = new Pen(ColorTranslator.FromWin32(PickObject1.LabelBkColor), Font.Height / 8);
+                            Pen p = new Pen(ColorTranslator.FromWin32(PickObject.LabelBkColor), Font.Height / 8);
                             p.LineJoin = System.Drawing.Drawing2D.LineJoin.Round;
                             Graphics.DrawPath(p, Path);
                             p.Dispose();
