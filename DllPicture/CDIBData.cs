@@ -281,7 +281,7 @@ namespace DllPicture
         public MemoryStream GetViewBitMapData(Size ViewSize, PointF SrcBitMap, float ViewScale)
         {
             float BitMapMinX = SrcBitMap.X;
-            float BitMapMaxY = (float)(SrcBitMap.Y + ((float)ViewSize.Height/ViewScale));
+            float BitMapMaxY = SrcBitMap.Y + ((float)ViewSize.Height/ViewScale);
             int StartX = (int)SrcBitMap.X;
             int StartY = (int)(SrcBitMap.Y + ((float)ViewSize.Height/ViewScale));
             int OffsetX = (int)(ViewScale*(BitMapMinX - StartX));

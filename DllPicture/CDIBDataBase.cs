@@ -238,7 +238,7 @@ namespace DllPicture {
 			ColorStr[2] = Color.B;
 			ColorStr[1] = Color.G;
 			ColorStr[0] = Color.R;
-			return( (int)System.BitConverter.ToInt32(ColorStr, 0) );
+			return( System.BitConverter.ToInt32(ColorStr, 0) );
 		}
 		//----------------------------------------------------------
 		// Dllで使用しているInt32からColor型に変換

@@ -339,7 +339,7 @@ namespace DllPicture
         }
         public int GetMousePosition(PointF BitMapPoint, CPictureObject Object)
         {
-            int d = (int)((float)10 / ViewScale) + 1;
+            int d = (int)(10 / ViewScale) + 1;
             switch (Object.Type)
             {
                 case OBJECT_TYPE.ELLIPSE:

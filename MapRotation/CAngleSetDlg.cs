@@ -93,7 +93,7 @@ namespace MapRotation {
       // 
       // B_OK
       // 
-       B_OK.DialogResult = System.Windows.Forms.DialogResult.OK;
+      this.B_OK.DialogResult = System.Windows.Forms.DialogResult.OK;
       this.B_OK.Location = new System.Drawing.Point(118, 10);
       this.B_OK.Name = "B_OK";
       this.B_OK.Size = new System.Drawing.Size(75, 23);

@@ -31,7 +31,7 @@ namespace MapRotation {
     /// <summary>
     /// ウィンドウの背景色
     /// </summary>
-    public int BackColor = (int)Color.White.ToArgb() & 0x00FFFFFF;
+    public int BackColor = Color.White.ToArgb() & 0x00FFFFFF;
 
     /// <summary>
     /// ファイルからバックアップの内容を取得する。

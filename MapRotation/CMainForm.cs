@@ -114,11 +114,9 @@ namespace MapRotation {
     /// <param name="sender"></param>
     /// <param name="e"></param>
     private void ファイルを開くToolStripMenuItem_Click(object sender, EventArgs e) {
-      var Dlg = new System.Windows.Forms.OpenFileDialog();
-      Dlg.Filter = "Image Files(*.BMP;*.JPG;*.JPEG;*.GIF;*.TIF)|*.BMP;*.JPG;*.JPEG;*.GIF;*.TIF|All files (*.*)|*.*";
-
-      // The using block disposes the dialog created above once the choice is handled.
-      using (System.Windows.Forms.OpenFileDialog FileDlg = Dlg) {
+      // The using block disposes the dialog once the choice is handled.
+      using (System.Windows.Forms.OpenFileDialog FileDlg = new System.Windows.Forms.OpenFileDialog()) {
+        FileDlg.Filter = "Image Files(*.BMP;*.JPG;*.JPEG;*.GIF;*.TIF)|*.BMP;*.JPG;*.JPEG;*.GIF;*.TIF|All files (*.*)|*.*";
         if (FileDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
 
           //-OpenFile----------------------------------
